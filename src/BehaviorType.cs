@@ -1,0 +1,20 @@
+using System;
+using CommonLibrary.Input;
+
+namespace Puzzlez
+{
+    /// <summary>
+    /// Type of Character Behavior
+    /// </summary>
+    public enum BehaviorType
+    {
+        /// <summary>
+        /// Linear.
+        /// </summary>
+        Linear,
+        /// <summary>
+        /// Steering.
+        /// </summary>
+        Steering
+    }
+}
