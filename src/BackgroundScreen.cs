@@ -59,7 +59,7 @@ namespace Puzzlez
             byte fade = TransitionAlpha;
 
             // The batch is empty, so nothing is rendered here.
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
             spriteBatch.End();
 
             

@@ -221,7 +221,7 @@ namespace Puzzlez
 
             pointRenderer = new ProjectMercury.Renderers.PointSpriteRenderer();
             pointRenderer.GraphicsDeviceService = ScreenManager.GraphicsDeviceManager;
-            pointRenderer.BlendMode = Microsoft.Xna.Framework.Graphics.SpriteBlendMode.Additive;
+            pointRenderer.BlendMode = BlendState.Additive;
 
             // Create the star particle texture
             starEmitter.ParticleTexture = content.Load<Texture2D>(@"Assets\Images\Particles\blueStar");

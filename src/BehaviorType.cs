@@ -1,5 +1,4 @@
 using System;
-using CommonLibrary.Input;
 
 namespace Puzzlez
 {

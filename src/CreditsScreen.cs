@@ -13,7 +13,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Puzzlez.Localizations;
-using CommonLibrary.GameCode;
 
 namespace Puzzlez
 {

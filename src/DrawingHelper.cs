@@ -5,7 +5,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Puzzlez.Components;
 
 namespace Puzzlez
 {

@@ -31,7 +31,7 @@ namespace Puzzlez
         public override void Draw(GameTime gameTime)
         {
             frames++;
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin();
             //draw fps curr units
             //this is at the top of the screen always
             spriteBatch.DrawString(spriteFont, String.Format("{0} fps", Math.Round(framesPerSecond)),

@@ -7,7 +7,6 @@
  */
 using Microsoft.Xna.Framework;
 
-using CommonLibrary.Localization;
 
 namespace Puzzlez
 {

@@ -209,7 +209,7 @@ namespace Puzzlez
             pointRenderer = new ProjectMercury.Renderers.PointSpriteRenderer();
             pointRenderer.GraphicsDeviceService = ScreenManager.GraphicsDeviceManager;
 
-            pointRenderer.BlendMode = SpriteBlendMode.Additive;
+            pointRenderer.BlendMode = BlendState.Additive;
 
             starEmitter.ParticleTexture = content.Load<Texture2D>(@"Assets\Images\Particles\blueStar");
             starEmitter.ParticleTextureAssetName = (@"Assets\Images\Particles\blueStar");

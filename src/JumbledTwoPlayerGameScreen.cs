@@ -14,9 +14,6 @@ using ProjectMercury.Emitters;
 using ProjectMercury.Modifiers;
 using ProjectMercury.Renderers;
 
-using Puzzlez.Personalization;
-using CommonLib.Content.Cutscenes;
-using CommonLib.Content.Cutscenes.Events;
 
 namespace Puzzlez
 {
@@ -179,7 +176,7 @@ namespace Puzzlez
 
             pointRenderer = new PointSpriteRenderer();
             pointRenderer.GraphicsDeviceService = ScreenManager.GraphicsDeviceManager;
-            pointRenderer.BlendMode = SpriteBlendMode.Additive;
+            pointRenderer.BlendMode = BlendState.Additive;
 
 
             starEmitter.ParticleTexture = content.Load<Texture2D>("Assets\\Images\\Particles\\blueStar");

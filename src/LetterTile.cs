@@ -7,7 +7,6 @@
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using CommonLibrary.GameCode;
 
 namespace Puzzlez
 {

@@ -254,11 +254,8 @@ namespace Puzzlez
             // 3,000,000 and 100,000 elapsed stopwatch ticks, 100,000 × 10,000,000 / 3,000,000
             // gives 333,333 ticks, about 33.3 ms.
             TimeSpan delta = TimeSpan.FromTicks(deltaTicks * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
-            // Both totals are the load start plus only this frame's delta, and the same delta
-            // serves as real and game elapsed time.
-            return new GameTime(loadStartTime.TotalRealTime + delta,
-                                                       delta,
-                                                       loadStartTime.TotalGameTime + delta,
+            // The total is the load start plus only this frame's delta.
+            return new GameTime(loadStartTime.TotalGameTime + delta,
                                                        delta);
         }
 

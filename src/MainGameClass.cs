@@ -76,7 +76,7 @@ namespace Puzzlez
 
             screenManager.SongList = songList;            
             MediaPlayer.IsRepeating = false;            
-            MediaPlayer.ActiveSongChanged += new EventHandler(MediaPlayerActiveSongChanged);
+            MediaPlayer.ActiveSongChanged += new EventHandler<EventArgs>(MediaPlayerActiveSongChanged);
 
             screenManager.HornEffect = Content.Load<SoundEffect>(@"Assets\Audio\wavs\horn");
             screenManager.ClickEffect = Content.Load<SoundEffect>(@"Assets\Audio\wavs\click");

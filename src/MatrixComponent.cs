@@ -165,7 +165,7 @@ namespace Puzzlez
                 return;
             //Start the spritebatch for matrix drawing
             
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin();
 
 			Color color = Color.White;
 

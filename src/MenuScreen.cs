@@ -229,7 +229,7 @@ namespace Puzzlez
 
             // Draw each menu entry in turn.
 
-            Color white = new Color(255, 255, 255, TransitionAlpha);
+            Color white = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // Squaring the transition position eases the slide; at a position of 0.5 the offset is
             // 0.25.

@@ -17,7 +17,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using CommonLibrary.CLInput;
 using Microsoft.Xna.Framework.Net;
 
 
@@ -245,7 +244,7 @@ namespace Puzzlez
             // The gradient is padded 32 pixels left and right and 16 pixels top and bottom. The
             // example above gives the rectangle (368, 284, 544, 152).
             Rectangle gradientArea = new Rectangle((int)textPosition.X - 32, (int)textPosition.Y - 16, (int)textSize.X + 64, (int)textSize.Y + 32);
-            Color gradientColor = new Color(255, 255, 255, fade);
+            Color gradientColor = new Color(255, 255, 255, (int)fade);
 
             spriteBatch.Begin();
 

@@ -17,7 +17,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using CommonLibrary.CLInput;
 
 #endregion // Using Statements
 

@@ -176,7 +176,7 @@ namespace Puzzlez
             // The letters are drawn before this screen's own Begin, outside its sprite batch.
             DrawLetters(gameTime);
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin();
             // Centres the button horizontally and puts its top 1.5 button heights below the
             // viewport centre.
             spriteBatch.Draw(startButtonTexture, new Vector2(ScreenManager.GraphicsDevice.ViewPortCenter().X - startButtonTexture.Width / 2, ScreenManager.GraphicsDevice.ViewPortCenter().Y + startButtonTexture.Height * 1.5f), Color.White);

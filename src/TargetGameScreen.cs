@@ -130,7 +130,7 @@ namespace Puzzlez
             tileEmitter.Initialize();
             pointRenderer = new ProjectMercury.Renderers.PointSpriteRenderer();
             pointRenderer.GraphicsDeviceService = ScreenManager.GraphicsDeviceManager;
-            pointRenderer.BlendMode = SpriteBlendMode.Additive;
+            pointRenderer.BlendMode = BlendState.Additive;
             tileEmitter.ParticleTexture = content.Load<Texture2D>(@"Assets\Images\Particles\blueStar");
             tileEmitter.ParticleTextureAssetName = @"Assets\Images\Particles\blueStar";
             tileEmitter.LoadContent(content);
@@ -499,8 +499,8 @@ namespace Puzzlez
             int currentIndexHold = scrollingWordList.CurrentIndex;
             int minIndexHold = scrollingWordList.MinDisplayIndex;
             int maxIndexHold = scrollingWordList.MaxDisplayIndex;
-            scrollingWordList = new ScrollingList(enteredWordList, wordListPosition, minDisplayIndex: 4, maxDisplayIndex: 4,
-                                normalColour: Color.White, selectedColour: Color.Red);
+            scrollingWordList = new ScrollingList(enteredWordList, wordListPosition, 4, 4,
+                                Color.White, Color.Red);
             scrollingWordList.CurrentIndex = currentIndexHold;
             scrollingWordList.MinDisplayIndex = minIndexHold;
             scrollingWordList.MaxDisplayIndex = maxIndexHold;

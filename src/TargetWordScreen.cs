@@ -132,33 +132,33 @@ namespace Puzzlez
                 PlayerIndex player;
 
                 if (input.IsMenuDown(ControllingPlayer) ||
-                    input.IsButtonPress(MenuEntry.DownButton.Button, ControllingPlayer, out player))
+                    input.IsButtonPress(Buttons.RightThumbstickDown, ControllingPlayer, out player))
                 {
                     scrollingWordList.MoveDown();
                 }
 
                 if (input.IsMenuUp(ControllingPlayer) ||
-                    input.IsButtonPress(MenuEntry.UpButton.Button, ControllingPlayer, out player))
+                    input.IsButtonPress(Buttons.RightThumbstickUp, ControllingPlayer, out player))
                 {
                     scrollingWordList.MoveUp();
                 }
 
-                if (input.IsNewButtonPress(MenuEntry.PageUpButton.Button, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.RightTrigger, ControllingPlayer, out player))
                 {
                     scrollingWordList.PageDown();
                 }
 
-                if (input.IsNewButtonPress(MenuEntry.PageDownButton.Button, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.LeftTrigger, ControllingPlayer, out player))
                 {
                     scrollingWordList.PageUp();
                 }
 
-                if (Guide.IsTrialMode && input.IsNewButtonPress(MenuEntry.BuyButton.Button, ControllingPlayer, out player))
+                if (Guide.IsTrialMode && input.IsNewButtonPress(Buttons.Y, ControllingPlayer, out player))
                 {
                     DoBuy(ControllingPlayer);
                 }
 
-                if (input.IsNewButtonPress(MenuEntry.BackButton.Button, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.X, ControllingPlayer, out player))
                 {
                     LoadingScreen.Load(ScreenManager, false, null, LanguageText.Loading,
                         new GameScreen[] {
@@ -169,7 +169,7 @@ namespace Puzzlez
                         });
                 }
 
-                if (input.IsNewButtonPress(MenuEntry.ContinueButton.Button, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.A, ControllingPlayer, out player))
                 {
                     LoadingScreen.Load(ScreenManager, true, ControllingPlayer, LanguageText.Loading, new TargetGameScreen(difficulty));
                 }

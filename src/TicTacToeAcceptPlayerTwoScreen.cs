@@ -35,7 +35,7 @@ namespace Puzzlez
         /// Filled through the out parameter of IsNewButtonPress when B is checked; the pad that
         /// starts the match reaches the game screen through the loop index instead.
         /// </summary>
-        PlayerIndex? playerTwoIndex;
+        PlayerIndex playerTwoIndex;
 
         Texture2D controllerTex;
         Texture2D controllerTex1;
@@ -178,14 +178,22 @@ namespace Puzzlez
                             // The loading screen is given ControllingPlayer, while the pad at
                             // index i goes to the new game screen as player two.
                             LoadingScreen.Load(ScreenManager, true, ControllingPlayer,
-                                LanguageText.Loading, new TicTacToeGameScreen(TictactoeFunctions.ThePlayer.PlayerTwo,
-                                new PlayerIndex?((PlayerIndex)i), null, null));
+                                LanguageText.Loading, CreateGameScreen((PlayerIndex)i));
                         }
                     }
                 }
             }
         }
             
+        /// <summary>
+        /// The game that player two joins.
+        /// </summary>
+        protected virtual GameScreen CreateGameScreen(PlayerIndex playerTwo)
+        {
+            return new TicTacToeGameScreen(TictactoeFunctions.ThePlayer.PlayerTwo,
+                                new PlayerIndex?(playerTwo), null, null);
+        }
+
         /// <summary>
         /// Draws the screen.
         /// </summary>

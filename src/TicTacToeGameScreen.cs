@@ -105,7 +105,7 @@ namespace Puzzlez
 
             pointRenderer = new PointSpriteRenderer();
             pointRenderer.GraphicsDeviceService = ScreenManager.GraphicsDeviceManager;
-            pointRenderer.BlendMode = SpriteBlendMode.Additive;
+            pointRenderer.BlendMode = BlendState.Additive;
 
             rectEmitter.ParticleTexture = content.Load<Texture2D>("Assets\\Images\\Particles\\blueStar");
             rectEmitter.ParticleTextureAssetName = "Assets\\Images\\Particles\\blueStar";

@@ -4,7 +4,7 @@
  * every current screen. Two players, outside trial mode, sets local versus presence and pushes a
  * second screen over this menu; in trial mode it only shows a message.
  */
-using TictactoeFunctions;
+using ThePlayer = Puzzlez.TictactoeFunctions.ThePlayer;
 using Microsoft.Xna.Framework;
 using Puzzlez.Localizations;
 using Microsoft.Xna.Framework.GamerServices;
@@ -68,7 +68,7 @@ namespace Puzzlez
             // Load exits all screens, this menu included, and passing true for loadingIsSlow makes
             // the animation play while the game screen loads.
             LoadingScreen.Load(ScreenManager,true, e.PlayerIndex, LanguageText.Loading,
-                             new TicTacToeGameScreen(ThePlayer.PlayerOne));
+                             new TicTacToeGameScreen(ThePlayer.PlayerOne, null, null, null));
          }
 
         private void TwoPlayerEntrySelected(object sender, PlayerIndexEventArgs e)

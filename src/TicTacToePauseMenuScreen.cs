@@ -15,8 +15,6 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
 
-using CommonLibrary.Localization;
-using CommonLibrary.Data;
 
 namespace Puzzlez
 {
