@@ -311,6 +311,8 @@ namespace Puzzlez
       /// <returns>returns a list of words</returns>
       public List<String> LoadWL(string filename, FileTypes fromType)
       {
+        // The names are relative to the game's folder, with Windows separators.
+        filename = Path.Combine(AppContext.BaseDirectory, filename.Replace('\\', '/'));
         List<String> wordlist = new List<string>();
         FileStream fs;
         String wordListFile = "";

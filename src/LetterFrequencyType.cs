@@ -52,7 +52,7 @@ namespace Puzzlez
 
             try
             {
-                textReader = new StreamReader(filename);
+                textReader = new StreamReader(Path.Combine(AppContext.BaseDirectory, filename.Replace('\\', '/')));
 
                 XmlSerializer serializer = new XmlSerializer(typeof(List<LetterFrequencyType>));
                 allLetters = (List<LetterFrequencyType>)serializer.Deserialize(textReader);
