@@ -11,19 +11,23 @@ namespace CommonLibrary
     {
         public static void Run<T>() where T : Game, new()
         {
+            T game = new T();
             try
             {
-                using (T game = new T())
-                {
-                    game.Run();
-                }
+                game.Run();
             }
             catch (Exception exception)
             {
-                using (CrashDebugGame game = new CrashDebugGame(exception))
+                // The failed game is disposed only after the crash screen closes: disposing it
+                // first shuts down the platform under the crash screen's window.
+                using (CrashDebugGame crashGame = new CrashDebugGame(exception))
                 {
-                    game.Run();
+                    crashGame.Run();
                 }
+            }
+            finally
+            {
+                game.Dispose();
             }
         }
     }
