@@ -51,7 +51,8 @@ namespace Puzzlez
 
             // Add entries to the menu.
             MenuEntries.Add(aboutEntry);
-            // Entries show in the order added: about, credits, then back.
+            // Entries show in the order added: about, controls, credits, then back.
+            MenuEntries.Add(controlsEntry);
             MenuEntries.Add(creditsEntry);
             MenuEntries.Add(backMenuEntry);
         }

@@ -95,7 +95,7 @@ namespace Puzzlez
             {
                 if (MediaPlayer.State != MediaState.Playing)
                 {
-                    if (screenManager.RepeatMusic == true)
+                    if (screenManager.GameConfiguration.RepeatMusic == true)
                     {
                         screenManager.CurrentSongIndex = screenManager.CurrentSongIndex + 1;
                         if (screenManager.CurrentSongIndex > songList.Count - 1)
