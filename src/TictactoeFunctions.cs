@@ -114,7 +114,7 @@ namespace Puzzlez {
                     start.Y = start.Y + spriteFont.MeasureString("X").Y / 2;
                 } else if (rotation == 135) {
                     start.X = start.X + spriteFont.MeasureString("X").X;
-                    start.Y = start.Y + spriteFont.MeasureString("X").Y / 2;
+                    start.Y = start.Y + spriteFont.MeasureString("X").Y / 4;
                 }
                 Color lc = Color.Red;
                 if (winner == ThePlayer.PlayerOne) {
