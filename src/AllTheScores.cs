@@ -157,15 +157,12 @@ namespace Puzzlez
 
                                 needsToSave = false;
                                 isLoaded = true;
-                                loadInProgress = false;
                             }
                         }
                     }
-                    else
-                    {
-                        loadInProgress = false;
-                    }
                 }
+
+                loadInProgress = false;
             }
         }
 
