@@ -42,16 +42,16 @@ namespace Puzzlez
 
 		void PlayEntrySelected(object sender, PlayerIndexEventArgs e)
 		{
-            ScreenManager.AddScreen(new JumbledNumPlayersScreen(), ControllingPlayer);
+            ScreenManager.AddScreen(new JumbledNumPlayersScreen(), e.PlayerIndex);
 		}
 		void RulesEntrySelected(object sender, PlayerIndexEventArgs e)
 		{
-			ScreenManager.AddScreen(new JumbledRulesScreen(), ControllingPlayer);
+			ScreenManager.AddScreen(new JumbledRulesScreen(), e.PlayerIndex);
 		}
 
 		void HighScoresEntrySelected(object sender, PlayerIndexEventArgs e)
 		{
-			ScreenManager.AddScreen(new JumbledHighScoresScreen(), ControllingPlayer);
+			ScreenManager.AddScreen(new JumbledHighScoresScreen(), e.PlayerIndex);
 		}
 	}
 }

@@ -54,24 +54,24 @@ namespace Puzzlez
             {
                 // SignedInGamers returns null for a player index with nobody signed in, so
                 // presence is set only for a signed-in gamer. The difficulty screen is pushed
-                // either way, even when ControllingPlayer is null.
+                // either way, for the pad that made the selection.
                 if (Gamer.SignedInGamers[(PlayerIndex)ControllingPlayer] != null)
                 {
                     Gamer.SignedInGamers[ControllingPlayer.Value].Presence.PresenceMode = GamerPresenceMode.SinglePlayer;
                 }
             }            
-            ScreenManager.AddScreen(new JumbledDifficultyScreen(), ControllingPlayer);
+            ScreenManager.AddScreen(new JumbledDifficultyScreen(), e.PlayerIndex);
         }
         void TwoPlayerEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             if(!(Guide.IsTrialMode))
             {
-                ScreenManager.AddScreen(new JumbledTwoPlayerDifficultyScreen(), ControllingPlayer);
+                ScreenManager.AddScreen(new JumbledTwoPlayerDifficultyScreen(), e.PlayerIndex);
             }
             else
             {
                 // The message goes to the player who made the selection, taken from the event
-                // arguments rather than from ControllingPlayer.
+                // arguments.
                 MessageHelper.NotAvailInTrialMsg(e.PlayerIndex, ScreenManager);
             }
         }

@@ -85,9 +85,8 @@ namespace Puzzlez
                 Gamer.SignedInGamers[e.PlayerIndex].Presence.PresenceMode = GamerPresenceMode.DifficultyEasy;
             }
         
-            // The next screen is opened for ControllingPlayer, which may differ from the pad whose
-            // presence was just set.
-            ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Easy), ControllingPlayer);
+            // The next screen is opened for the same pad.
+            ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Easy), e.PlayerIndex);
         }
 
         /// <summary>
@@ -104,7 +103,7 @@ namespace Puzzlez
                     Gamer.SignedInGamers[e.PlayerIndex].Presence.PresenceMode = GamerPresenceMode.DifficultyMedium;
                 }
 
-                ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Medium), ControllingPlayer);
+                ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Medium), e.PlayerIndex);
             }
             else
             {
@@ -124,7 +123,7 @@ namespace Puzzlez
                     Gamer.SignedInGamers[e.PlayerIndex].Presence.PresenceMode = GamerPresenceMode.DifficultyHard;
                 }
 
-                ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Hard), ControllingPlayer);
+                ScreenManager.AddScreen(new JumbledAcceptPlayerTwoScreen(Enumerations.DifficultySetting.Hard), e.PlayerIndex);
             }
             else
             {
