@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Puzzlez;
@@ -40,11 +41,13 @@ namespace Puzzlez.Tests
                 driver.WaitFor<MainMenuScreen>();
                 Assert.True(File.Exists(Path.Combine(storage, "Puzzlez", "PuzzlezData.xml")));
 
-                // With Repeat Music off, the game plays no other song when this one ends.
+                // With Repeat Music off, the game plays no other song when this one ends. The end
+                // is told as MediaPlayer tells it (the player stops and the active song changes):
+                // MonoGame's song streaming does not survive the earlier games of a test run.
                 song = driver.Screens.CurrentSongIndex;
-                for (int i = 0; i < 400 && MediaPlayer.State == MediaState.Playing; i++)
-                    driver.Frames(1);
-                driver.Frames(30);
+                MediaPlayer.Stop();
+                typeof(MainGameClass).GetField("changeSong", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(driver.Game, true);
+                driver.Frames(5);
                 Assert.Equal(MediaState.Stopped, MediaPlayer.State);
                 Assert.Equal(song, driver.Screens.CurrentSongIndex);
             }
