@@ -550,7 +550,7 @@ namespace Puzzlez
             if (dictionary.Count == 0)
             {
                 dictionary = new List<string>();
-                // The path is relative to the working directory and is read as the GZ file type.
+                // The path is relative to the game's folder and is read as the GZ file type.
                 dictionary = dictionaryHandler.LoadWL("Content\\Assets\\Dictionaries\\Compressed\\WordList", DictionaryHandler.FileTypes.GZ);
             }
         }
