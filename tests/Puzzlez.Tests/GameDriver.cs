@@ -49,6 +49,7 @@ namespace Puzzlez.Tests
         public readonly string StorageFolder;
         readonly object platform;
         readonly MethodInfo pumpEvents;
+        readonly FieldInfo isExiting;
         readonly List<Keys> keys;
         readonly List<IntPtr> pads = new List<IntPtr>();
 
@@ -62,6 +63,7 @@ namespace Puzzlez.Tests
             Screens = Game.Components.OfType<ScreenManager>().Single();
             platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
             pumpEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+            isExiting = platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance);
             keys = (List<Keys>)platform.GetType().GetField("_keys", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(platform);
             Game.RunOneFrame();
 
@@ -105,7 +107,7 @@ namespace Puzzlez.Tests
             {
                 pumpEvents.Invoke(platform, null);
                 Game.Tick();
-                HasExited = (int)platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(platform) > 0;
+                HasExited = (int)isExiting.GetValue(platform) > 0;
             }
         }
 
