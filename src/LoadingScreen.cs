@@ -88,6 +88,9 @@ namespace Puzzlez
             if (loadingIsSlow)
             {
                 backgroundThread = new Thread(BackgroundWorkerThread);
+                // A load that throws never signals the worker, which must not keep the program
+                // from ending.
+                backgroundThread.IsBackground = true;
 
                 backgroundThreadExit = new ManualResetEvent(false);
 

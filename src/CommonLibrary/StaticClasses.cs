@@ -19,7 +19,10 @@ namespace CommonLibrary
             catch (Exception exception)
             {
                 // The failed game is disposed only after the crash screen closes: disposing it
-                // first shuts down the platform under the crash screen's window.
+                // first leaves its GL contexts for the crash screen's loop to delete after their
+                // display has closed. Its content goes now, because its songs need the sound system
+                // that disposing the crash screen's game shuts down.
+                game.Content.Unload();
                 using (CrashDebugGame crashGame = new CrashDebugGame(exception))
                 {
                     crashGame.Run();
