@@ -183,12 +183,19 @@ namespace Puzzlez.Tests
         /// </summary>
         public void Choose(string entry, int pad = 0)
         {
-            MenuScreen menu = (MenuScreen)Top;
+            Choose((MenuScreen)Top, entry, button => Press(button, pad));
+        }
+
+        /// <summary>
+        /// Moves down that menu to the entry with that text and selects it, pressing with press.
+        /// </summary>
+        public static void Choose(MenuScreen menu, string entry, Action<Buttons> press)
+        {
             int index = Entries(menu).IndexOf(entry);
             Assert.True(index >= 0, entry + " is not in " + string.Join(", ", Entries(menu)));
             while (Field<int>(menu, "selectedEntry") != index)
-                Press(Buttons.DPadDown, pad);
-            Press(Buttons.A, pad);
+                press(Buttons.DPadDown);
+            press(Buttons.A);
         }
 
         public static List<string> Entries(MenuScreen menu)

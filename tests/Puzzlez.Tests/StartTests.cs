@@ -129,9 +129,7 @@ namespace Puzzlez.Tests
                 MenuScreen menu = null;
                 if (!waitUntil(() => (menu = screens().LastOrDefault() as MenuScreen) != null && menu.ScreenState == ScreenState.Active && GameDriver.Entries(menu).Contains(entry), entry))
                     return false;
-                while (GameDriver.Field<int>(menu, "selectedEntry") != GameDriver.Entries(menu).IndexOf(entry))
-                    press(Buttons.DPadDown);
-                press(Buttons.A);
+                GameDriver.Choose(menu, entry, press);
                 return true;
             };
 
