@@ -150,6 +150,9 @@ namespace Puzzlez
                         loadInProgress = false;
                     }
                 }
+
+                // Also cleared when the file was already read, so later saves are not blocked.
+                loadInProgress = false;
             }
         }
 

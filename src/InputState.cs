@@ -53,8 +53,8 @@ namespace Puzzlez
         #endregion
         /// <summary>
         /// Seconds accumulated by Update and set back to zero only by a continuous thumbstick query
-        /// whose delay has run out. One timer serves every player, both sticks and all directions,
-        /// so any such query consumes the repeat window for all the others.
+        /// whose delay has run out and whose stick is pushed. One timer serves every player, both
+        /// sticks and all directions, so such a repeat consumes the window for all the others.
         /// </summary>
         private float elapsedTime;
         /// <summary>
@@ -384,8 +384,7 @@ namespace Puzzlez
         {
             // With a player given, one of four direction blocks runs, and each chooses between a
             // repeat test and an edge test. With null, the tail of the method retries for players
-            // One to Four in order; once one player's continuous call clears the shared timer, the
-            // later players in that scan fall back to the edge test.
+            // One to Four in order, and stops at the first that reports the move.
             if (controllingPlayer.HasValue)
             {
                 playerIndex = controllingPlayer.Value;
@@ -401,12 +400,13 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            // The timer is cleared whether or not the stick is pushed, so a
-                            // continuous query made while the stick is centred still uses up the
-                            // window. Example: with repeatDelay 0.1 at 60 fps and the stick held
-                            // right, this returns true about every sixth frame and false in
-                            // between, where the edge test finds no fresh crossing.
-                            elapsedTime = 0f;
+                            // The timer is cleared only when the stick is pushed, so a query
+                            // made while the stick is centred leaves the window to the others.
+                            // Example: with repeatDelay 0.1 at 60 fps and the stick held right,
+                            // this returns true about every sixth frame and false in between,
+                            // where the edge test finds no fresh crossing.
+                            if (CurrentGamePadStates[i].ThumbSticks.Left.X > deadZone)
+                                elapsedTime = 0f;
                             if (includeDPad)
                             {
                                 // The first clause is a crossing and the second the plain held
@@ -446,8 +446,9 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            // Clears the shared timer just as the Right block does, pushed or not.
-                            elapsedTime = 0f;
+                            // Clears the shared timer just as the Right block does, when pushed.
+                            if (CurrentGamePadStates[i].ThumbSticks.Left.X < -deadZone)
+                                elapsedTime = 0f;
                             if (includeDPad)
                             {
                                 return ((CurrentGamePadStates[i].ThumbSticks.Left.X < -deadZone &&
@@ -478,7 +479,8 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Left.Y > deadZone)
+                                elapsedTime = 0f;
                             if (includeDPad)
                             {
                                 return ((CurrentGamePadStates[i].ThumbSticks.Left.Y > deadZone &&
@@ -509,7 +511,8 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Left.Y < -deadZone)
+                                elapsedTime = 0f;
                             if (includeDPad)
                             {
                                 return ((CurrentGamePadStates[i].ThumbSticks.Left.Y < -deadZone &&
@@ -552,8 +555,8 @@ namespace Puzzlez
                                     bool continuous, out PlayerIndex playerIndex)
         {
             // Same structure as ThumbPadMoveLeftDZ for the right stick, with no D-pad option. It
-            // shares the same elapsedTime, so a continuous query here and one on the left stick in
-            // the same frame compete for a single repeat window.
+            // shares the same elapsedTime, so a held stick here and one on the left stick in the
+            // same frame compete for a single repeat window.
             if (controllingPlayer.HasValue)
             {
                 playerIndex = controllingPlayer.Value;
@@ -566,9 +569,10 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            // Clears the shared timer even when the stick is centred, exactly as
+                            // Clears the shared timer only when the stick is pushed, exactly as
                             // the left-stick version does.
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Right.X > deadZone)
+                                elapsedTime = 0f;
                             return ((CurrentGamePadStates[i].ThumbSticks.Right.X > deadZone &&
                                     LastGamePadStates[i].ThumbSticks.Right.X < deadZone) ||
                                      CurrentGamePadStates[i].ThumbSticks.Right.X > deadZone);
@@ -588,7 +592,8 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Right.X < -deadZone)
+                                elapsedTime = 0f;
                             return ((CurrentGamePadStates[i].ThumbSticks.Right.X < -deadZone &&
                                     LastGamePadStates[i].ThumbSticks.Right.X > -deadZone) ||
                                      CurrentGamePadStates[i].ThumbSticks.Right.X < -deadZone);
@@ -604,7 +609,8 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Right.Y > deadZone)
+                                elapsedTime = 0f;
                             return ((CurrentGamePadStates[i].ThumbSticks.Right.Y > deadZone &&
                                     LastGamePadStates[i].ThumbSticks.Right.Y < deadZone) ||
                                      CurrentGamePadStates[i].ThumbSticks.Right.Y > deadZone);
@@ -621,7 +627,8 @@ namespace Puzzlez
                     {
                         if (continuous)
                         {
-                            elapsedTime = 0f;
+                            if (CurrentGamePadStates[i].ThumbSticks.Right.Y < -deadZone)
+                                elapsedTime = 0f;
                             return ((CurrentGamePadStates[i].ThumbSticks.Right.Y < -deadZone &&
                                     LastGamePadStates[i].ThumbSticks.Right.Y > -deadZone) ||
                                      CurrentGamePadStates[i].ThumbSticks.Right.Y < -deadZone);

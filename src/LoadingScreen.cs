@@ -46,8 +46,8 @@ namespace Puzzlez
         GraphicsDevice graphicsDevice;
         IMessageDisplay messageDisplay;
         /// <summary>
-        /// Game time captured just before the worker starts; GetGameTime builds its totals on top
-        /// of it.
+        /// Game time captured just before the worker starts; GetGameTime then replaces it with the
+        /// time of each frame, adding that frame's delta to the total.
         /// </summary>
         GameTime loadStartTime;
         TimeSpan loadAnimationTimer;
@@ -257,9 +257,10 @@ namespace Puzzlez
             // 3,000,000 and 100,000 elapsed stopwatch ticks, 100,000 × 10,000,000 / 3,000,000
             // gives 333,333 ticks, about 33.3 ms.
             TimeSpan delta = TimeSpan.FromTicks(deltaTicks * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
-            // The total is the load start plus only this frame's delta.
-            return new GameTime(loadStartTime.TotalGameTime + delta,
+            // The total is the load start plus every delta so far, kept in loadStartTime.
+            loadStartTime = new GameTime(loadStartTime.TotalGameTime + delta,
                                                        delta);
+            return loadStartTime;
         }
 
 

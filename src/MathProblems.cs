@@ -111,7 +111,9 @@ public class MathProblems
                         // The first number becomes the product, so dividing it by the second
                         // returns the original first number exactly: a draw of 3 and 4 becomes 12
                         // ÷ 4 = 3. The dividend can therefore reach maximum squared, beyond the
-                        // requested range.
+                        // requested range. A divisor of zero is drawn again from 1 up.
+                        if (temp.NumberTwo == 0)
+                            temp.NumberTwo = ran.Next(1, maximum+1);
                         temp.NumberOne = temp.NumberOne * temp.NumberTwo;
                     }break;
             }

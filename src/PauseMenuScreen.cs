@@ -45,7 +45,9 @@ namespace Puzzlez
             MenuEntries.Add(resumeGameMenuEntry);
             MenuEntries.Add(quitGameMenuEntry);
 
-            if (Gamer.SignedInGamers[(PlayerIndex)ControllingPlayer] != null)
+            // The screen manager sets the controlling player only when it adds the screen, so
+            // until then LoadContent sets presence instead.
+            if (ControllingPlayer.HasValue && Gamer.SignedInGamers[(PlayerIndex)ControllingPlayer] != null)
                 Gamer.SignedInGamers[(PlayerIndex)ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.Playing;
         }
         public override void LoadContent()

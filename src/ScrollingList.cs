@@ -181,7 +181,7 @@ namespace Puzzlez
                 if (maxDisplayIndex > maxIndex)
                 {
                     maxDisplayIndex = maxIndex;
-                    minDisplayIndex = maxIndex - pageAmount;
+                    minDisplayIndex = maxIndex - displayAmount;
                 }
             }
             else

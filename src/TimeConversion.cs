@@ -3,10 +3,10 @@
 	public class TimeConversion
 	{
         /// <summary>
-        /// take a time in milliseconds (hopefully game time) and convert it into a nice
+        /// take a time in seconds (hopefully game time) and convert it into a nice
         /// human readable minutes : seconds format.
         /// </summary>
-        /// <param name="time">time in milliseconds</param>
+        /// <param name="time">time in seconds</param>
         /// <returns>time in human readable form</returns>
 		public static string DisplayMS(float time)
 		{

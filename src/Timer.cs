@@ -7,7 +7,7 @@
 	public class Timer
 	{
 		/// <summary>
-		/// gets or sets the current timer value (milliseconds)
+		/// gets or sets the current timer value (seconds)
 		/// </summary>
 		public float CurrentTimerValue {
 			get { return currentTimerValue; }
@@ -24,7 +24,7 @@
 			
 	    #region Fields
 
-        //current timer value (in milliseconds)
+        //current timer value (in seconds)
         private float currentTimerValue;
 		
 		#endregion
@@ -34,7 +34,7 @@
         /// <summary>
         /// creates a new timer with a specified initial value
         /// </summary>
-        /// <param name="initialValue">the initial timer value in milliseconds</param>
+        /// <param name="initialValue">the initial timer value in seconds</param>
 		public Timer(float initialValue)
 		{
 			currentTimerValue = initialValue;

@@ -63,5 +63,14 @@ namespace Puzzlez.Tests
                 Assert.Empty(manager.GetScreens());
             }
         }
+
+        [Fact]
+        public void PauseMenuIsBuiltBeforeTheScreenManagerGivesItAPlayer()
+        {
+            PauseMenuScreen pause = new PauseMenuScreen();
+
+            Assert.True(pause.IsPopup);
+            Assert.Null(pause.ControllingPlayer);
+        }
     }
 }

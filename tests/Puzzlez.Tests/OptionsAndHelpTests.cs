@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
+using Microsoft.Xna.Framework.Storage;
 using Puzzlez;
 using Puzzlez.Localizations;
 using Xunit;
@@ -63,6 +66,25 @@ namespace Puzzlez.Tests
                 Assert.Contains(LanguageText.MusicVolume + " 30", GameDriver.Entries(options));
                 Assert.Contains(LanguageText.Repeat + " " + LanguageText.Music + " : No", GameDriver.Entries(options));
             }
+        }
+
+        [Fact]
+        public void SettingsChangedAfterASecondLoadAreStillSaved()
+        {
+            Environment.SetEnvironmentVariable("PUZZLEZ_STORAGE", Directory.CreateTempSubdirectory("puzzlez-tests").FullName);
+            StorageDevice device = Guide.EndShowStorageDeviceSelector(Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, null, null));
+            GameConfig config = new GameConfig();
+            config.MusicVolume = 40;
+            config.SaveData(device);
+            config.Load(device);
+            config.Load(device);
+
+            config.MusicVolume = 70;
+            config.SaveData(device);
+
+            GameConfig saved = new GameConfig();
+            saved.Load(device);
+            Assert.Equal(70, saved.MusicVolume);
         }
 
         [Fact]
