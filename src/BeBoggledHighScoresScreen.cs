@@ -49,6 +49,11 @@ namespace Puzzlez
             }
             smallGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\smallgamefont");
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         #endregion Initialization
 
         #region Update and Draw

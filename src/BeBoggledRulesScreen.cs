@@ -46,6 +46,11 @@ namespace Puzzlez
             scoreList = ControlConfigData.LoadScoring("Content\\Assets\\Config\\BeBoggledScoring.xml");
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             textDrawing.Update(gameTime);

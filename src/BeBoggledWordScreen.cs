@@ -204,7 +204,7 @@ namespace Puzzlez
 
             float numButtons = 4.4f;
             if (!Guide.IsTrialMode)
-                numButtons -= 1.1f;
+                numButtons += 1.1f;
             var pos = new Vector2(ScreenManager.GraphicsDevice.SafeAreaTopRight().X -
                                   (ScreenManager.SmallX.Width*2),
                                   ScreenManager.GraphicsDevice.SafeAreaCenterBottom().Y -

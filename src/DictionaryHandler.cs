@@ -253,6 +253,7 @@ namespace Puzzlez
                 }
               }
             }
+            myreader.Close(); // also closes the file
           }
           else
           {
@@ -366,6 +367,7 @@ namespace Puzzlez
                 wordlist.Add(myreader.ReadElementString("Word"));
               }
             }
+            myreader.Close(); // also closes the file
           }
           else
           {
@@ -462,6 +464,7 @@ namespace Puzzlez
             if (word.Contains("\n"))	// If word contains a new line start a new line
             {
               lineWidth = 0;
+              textHeight += spriteFont.MeasureString(" ").Y;
             }
           }
           else

@@ -53,6 +53,11 @@ namespace Puzzlez
             smallGameFont = content.Load<SpriteFont>(@"Assets\Fonts\spritefonts\smallgamefont");
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {

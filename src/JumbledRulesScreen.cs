@@ -44,6 +44,11 @@ namespace Puzzlez
             }
             smallGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\mediumgamefont");
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         #endregion Initialization
 
         #region Update and Draw

@@ -309,9 +309,12 @@ namespace Puzzlez
             // The game pauses either if the user presses the pause button, or if they unplug the active gamepad.
             bool gamePadDisconnected = !gamePadState.IsConnected &&
                                        input.GamePadWasConnected[playerIndex];
+            // Player two's pad is watched the same way.
+            bool p2GamePadDisconnected = !input.CurrentGamePadStates[(int)p2Index].IsConnected &&
+                                         input.GamePadWasConnected[(int)p2Index];
 
             ProcessInput(input, gamePadDisconnected, this.ControllingPlayer, ref currentTileIndexP1, ref theTilesP1, ref enteredWordP1, ref wordTileIndexOrderP1, ref tileStackPositionP1, ref guessStatusP1);
-            ProcessInput(input, gamePadDisconnected, this.p2Index, ref currentTileIndexP2, ref theTilesP2, ref enteredWordP2, ref wordTileIndexOrderP2, ref tileStackPositionP2, ref guessStatusP2);
+            ProcessInput(input, p2GamePadDisconnected, this.p2Index, ref currentTileIndexP2, ref theTilesP2, ref enteredWordP2, ref wordTileIndexOrderP2, ref tileStackPositionP2, ref guessStatusP2);
 
         }
 

@@ -38,6 +38,11 @@ namespace Puzzlez
 
             smallGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\smallgamefont");
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         #endregion
 
         #region Update and Draw

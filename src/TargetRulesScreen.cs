@@ -51,6 +51,11 @@ namespace Puzzlez
             smallGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\mediumgamefont");
             scoreList = ControlConfigData.LoadScoring(@"Content\Assets\Config\TargetScoring.xml");
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         #endregion Initialization
 
         #region Update and Draw

@@ -206,7 +206,7 @@ namespace Puzzlez
             float buttonOffset = 4.4f;
             if (!Guide.IsTrialMode)
             {
-                buttonOffset -= 1.1f;
+                buttonOffset += 1.1f;
             }
             Vector2 buttonPosition = new Vector2(ScreenManager.GraphicsDevice.SafeAreaTopRight().X - (ScreenManager.SmallX.Width * 2), ScreenManager.GraphicsDevice.SafeAreaCenterBottom().Y - (ScreenManager.SmallX.Height * buttonOffset));
             ButtonHelper.Draw(ScreenManager.SmallX, LanguageText.Continue, spriteBatch, ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Left, buttonPosition, mediumGameFont, Color.White);

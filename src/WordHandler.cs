@@ -54,6 +54,7 @@ namespace Puzzlez
                     if (word.Contains("\n"))
                     {
                         lineWidth = 0;
+                        lineHeight += spriteFont.MeasureString(" ").Y;
                     }
                 }
                 else
@@ -254,7 +255,7 @@ namespace Puzzlez
             {
                 i = rnd.Next(0, dictionary.Count);
                 int count = 0;
-                foreach (char c in dictionary[i].Definition.ToUpper())
+                foreach (char c in dictionary[i].Word.ToUpper())
                 {
                     if (Convert.ToInt32(c) > maxAsciiNoUpper || Convert.ToInt32(c) < minAsciiNoUpper)
                     {
@@ -265,7 +266,7 @@ namespace Puzzlez
                     }
                 }
 
-                if (count == 0)
+                if (count == 0 || !filterOutNonAtoZ)
                 {
                     found = true;
                 }

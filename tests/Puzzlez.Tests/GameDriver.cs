@@ -33,6 +33,9 @@ namespace Puzzlez.Tests
         delegate IntPtr OpenFn(int index);
         delegate int SetButtonFn(IntPtr joystick, int button, byte value);
         delegate int SetAxisFn(IntPtr joystick, int axis, short value);
+        delegate int JoystickFn(IntPtr joystick);
+        delegate int IndexFn(int index);
+        delegate int CountFn();
 
         static readonly Buttons[] PadButtons = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton, Buttons.Start,
             Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder,
@@ -84,6 +87,27 @@ namespace Puzzlez.Tests
             setAxis(pad, 4, short.MinValue);
             setAxis(pad, 5, short.MinValue);
             return pad;
+        }
+
+        /// <summary>
+        /// Unplugs that pad.
+        /// </summary>
+        public void Unplug(int pad)
+        {
+            int id = Fn<JoystickFn>("SDL_JoystickInstanceID")(pads[pad]);
+            for (int i = 0; i < Fn<CountFn>("SDL_NumJoysticks")(); i++)
+                if (Fn<IndexFn>("SDL_JoystickGetDeviceInstanceID")(i) == id)
+                    Fn<IndexFn>("SDL_JoystickDetachVirtual")(i);
+            Frames(3);
+        }
+
+        /// <summary>
+        /// Plugs a new pad in for that one, which takes the first free player slot.
+        /// </summary>
+        public void Plug(int pad)
+        {
+            pads[pad] = AttachPad();
+            Frames(3);
         }
 
         /// <summary>

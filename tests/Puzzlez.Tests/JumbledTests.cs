@@ -35,6 +35,21 @@ namespace Puzzlez.Tests
         }
 
         /// <summary>
+        /// From the Jumbled menu to an Easy two-player round that pad two joins.
+        /// </summary>
+        static JumbledTwoPlayerGameScreen StartTwoPlayers(GameDriver driver)
+        {
+            driver.Choose(LanguageText.Play);
+            driver.WaitFor<JumbledNumPlayersScreen>();
+            driver.Choose(LanguageText.TwoPlayers);
+            driver.WaitFor<JumbledTwoPlayerDifficultyScreen>();
+            driver.Choose(LanguageText.Easy);
+            driver.WaitFor<JumbledAcceptPlayerTwoScreen>();
+            driver.Press(Buttons.A, 1);
+            return driver.WaitFor<JumbledTwoPlayerGameScreen>();
+        }
+
+        /// <summary>
         /// Picks the word's letters from that pad's tiles, moving the cursor right onto each.
         /// </summary>
         static void Spell(GameDriver driver, GameScreen game, string word, string tiles, string cursor, int pad = 0)
@@ -152,14 +167,7 @@ namespace Puzzlez.Tests
                 }
 
                 // Back at the menus, which were rebuilt with no controlling player.
-                driver.Choose(LanguageText.Play);
-                driver.WaitFor<JumbledNumPlayersScreen>();
-                driver.Choose(LanguageText.TwoPlayers);
-                driver.WaitFor<JumbledTwoPlayerDifficultyScreen>();
-                driver.Choose(LanguageText.Easy);
-                driver.WaitFor<JumbledAcceptPlayerTwoScreen>();
-                driver.Press(Buttons.A, 1);
-                JumbledTwoPlayerGameScreen twoPlayers = driver.WaitFor<JumbledTwoPlayerGameScreen>();
+                JumbledTwoPlayerGameScreen twoPlayers = StartTwoPlayers(driver);
                 Assert.Equal(PlayerIndex.One, twoPlayers.ControllingPlayer);
                 List<LetterTile> tilesP1 = GameDriver.Field<List<LetterTile>>(twoPlayers, "theTilesP1");
                 List<LetterTile> tilesP2 = GameDriver.Field<List<LetterTile>>(twoPlayers, "theTilesP2");
@@ -175,6 +183,26 @@ namespace Puzzlez.Tests
                 Assert.Equal(PlayerIndex.Two, GameDriver.Field<PlayerIndex?>(score, "winningIndex"));
                 Assert.True(GameDriver.Field<bool>(score, "playerTwoWin"));
                 Assert.False(GameDriver.Field<bool>(score, "playerOneWin"));
+            }
+        }
+
+        [Fact]
+        public void TwoPlayerGamePausesOnceForTheUnpluggedPadOfEitherPlayer()
+        {
+            using (GameDriver driver = new GameDriver(2, fullMode: true))
+            {
+                ToJumbledMenu(driver);
+                StartTwoPlayers(driver);
+
+                driver.Unplug(1);
+                Assert.Equal(PlayerIndex.Two, driver.WaitFor<JumbledTwoPlayerPauseMenuScreen>().ControllingPlayer);
+                driver.Plug(1);
+                driver.Choose(LanguageText.ResumeGame, 1);
+                driver.WaitFor<JumbledTwoPlayerGameScreen>();
+
+                driver.Unplug(0);
+                Assert.Equal(PlayerIndex.One, driver.WaitFor<JumbledTwoPlayerPauseMenuScreen>().ControllingPlayer);
+                Assert.Single(driver.Screens.GetScreens().OfType<JumbledTwoPlayerPauseMenuScreen>());
             }
         }
 
