@@ -179,6 +179,8 @@ namespace Puzzlez
                             // index i goes to the new game screen as player two.
                             LoadingScreen.Load(ScreenManager, true, ControllingPlayer,
                                 LanguageText.Loading, CreateGameScreen((PlayerIndex)i));
+                            // Only the first pad found joins.
+                            break;
                         }
                     }
                 }

@@ -452,17 +452,17 @@ namespace TictactoeAI
             int score = 0;
             string empty = null;
 
-            if (grid[1] == empty)
+            if (grid[gridPos1] == empty)
             {
                 score++;
             }
 
-            if (grid[3] == empty)
+            if (grid[gridPos2] == empty)
             {
                 score++;
             }
 
-            if (grid[4] == empty)
+            if (grid[gridPos3] == empty)
             {
                 score++;
             }
@@ -531,7 +531,7 @@ namespace TictactoeAI
             tertiary.Add("1");
             tertiary.Add("3");
             tertiary.Add("5");
-            tertiary.Add("6");
+            tertiary.Add("7");
 
             // Play on any primary
             isPosibble = CheckHotspot(primary, grid, ref hotSpot);
@@ -565,7 +565,7 @@ namespace TictactoeAI
 
         public static int GetHotSpotIndex(string[] grid, string hotSpot)
         {
-            for (int i = 0; i < grid.Length - 1; i++)
+            for (int i = 0; i < grid.Length; i++)
             {
                 if (grid[i] == hotSpot)
                 {
@@ -573,7 +573,7 @@ namespace TictactoeAI
                 }
             }
 
-            return 0;
+            return -1;
         }
 
         /// <summary>

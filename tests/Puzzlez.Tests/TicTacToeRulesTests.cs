@@ -63,5 +63,15 @@ namespace Puzzlez.Tests
 
             Assert.Equal("O", grid[5]);
         }
+
+        [Fact]
+        public void ComputerWithTwoCornersTakesTheThirdThatLeavesTwoLinesOpen()
+        {
+            string[] grid = Grid("OXOX.....");
+
+            TictactoeAI.AIFunctions.ComputerMove(ref grid);
+
+            Assert.Equal("O", grid[8]);
+        }
     }
 }
