@@ -116,8 +116,7 @@ namespace Puzzlez
                 {
                     string filename = Path.Combine(container.Path, Parameters.PuzzlezData);
 
-                    // With no saved file the defaults stay as they are and only the in-progress
-                    // flag is cleared.
+                    // With no saved file the defaults stay as they are.
                     if (File.Exists(filename))
                     {
                         GameConfig savedData = new GameConfig();
@@ -141,17 +140,12 @@ namespace Puzzlez
 
                                 needsToSave = false;
                                 isLoaded = true;
-                                loadInProgress = false;
                             }
                         }
                     }
-                    else
-                    {
-                        loadInProgress = false;
-                    }
                 }
 
-                // Also cleared when the file was already read, so later saves are not blocked.
+                // Cleared whatever was found, so later loads and saves are not blocked.
                 loadInProgress = false;
             }
         }
