@@ -67,15 +67,15 @@ namespace Puzzlez
 
             spriteBatch.Begin( );
 
-            string tempConRef = LanguageText.ControlsText;
+            string controlsText = LanguageText.ControlsText;
 
             // The text is rewrapped every frame at 50 before it goes to the drawer.
-            tempConRef = Text.WrapUsingEsc( tempConRef, 50 );
+            controlsText = Text.WrapUsingEsc( controlsText, 50 );
 
-            textDrawing.DrawString = tempConRef;
+            textDrawing.DrawString = controlsText;
             // Centered on the safe area using the measured size of the whole wrapped text, then
             // shifted 50 pixels down.
-            textDrawing.Draw( spriteBatch, smallGameFont, new Vector2( ScreenManager.GraphicsDevice.SafeAreaCenter().X - (smallGameFont.MeasureString( tempConRef ).X / 2), ScreenManager.GraphicsDevice.SafeAreaCenter().Y - (smallGameFont.MeasureString( tempConRef ).Y / 2) + 50  ), Color.White );
+            textDrawing.Draw( spriteBatch, smallGameFont, new Vector2( ScreenManager.GraphicsDevice.SafeAreaCenter().X - (smallGameFont.MeasureString( controlsText ).X / 2), ScreenManager.GraphicsDevice.SafeAreaCenter().Y - (smallGameFont.MeasureString( controlsText ).Y / 2) + 50  ), Color.White );
 
 
             spriteBatch.End( );

@@ -76,8 +76,8 @@ namespace Puzzlez
         	base.Draw(gameTime);
 
             // Draw the menu title string
-            SpriteBatch SpriteBatch = ScreenManager.SpriteBatch;
-            SpriteBatch.Begin();
+            SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
+            spriteBatch.Begin();
             
             // The string is rebuilt and reassigned each frame, so its length is the value the Back
             // handler compares the reveal index against.
@@ -93,11 +93,11 @@ namespace Puzzlez
             // X subtracts only a quarter of the measured width from the safe-area centre, while Y
             // centres the full height and then moves down 50 pixels; text measuring 800x200 around
             // a centre of (640,360) starts at (440,310).
-            textDrawing.Draw(SpriteBatch, smallGameFont, new Vector2(GraphicsDeviceExtensions.SafeAreaCenter(ScreenManager.GraphicsDevice).X - smallGameFont.MeasureString(textToDisplay).X / 4, GraphicsDeviceExtensions.SafeAreaCenter(ScreenManager.GraphicsDevice).Y - smallGameFont.MeasureString(textToDisplay).Y / 2 + 50), Color.WhiteSmoke);
+            textDrawing.Draw(spriteBatch, smallGameFont, new Vector2(GraphicsDeviceExtensions.SafeAreaCenter(ScreenManager.GraphicsDevice).X - smallGameFont.MeasureString(textToDisplay).X / 4, GraphicsDeviceExtensions.SafeAreaCenter(ScreenManager.GraphicsDevice).Y - smallGameFont.MeasureString(textToDisplay).Y / 2 + 50), Color.WhiteSmoke);
             
 
             
-            SpriteBatch.End();
+            spriteBatch.End();
         }
         
         /// <summary>

@@ -22,21 +22,21 @@ namespace Puzzlez
         /// </summary>
         public static List<KeyboardKey> PopulateKeyboard(bool upperCase)
         {
-            int asciStart = 0;
-            int asciFinish = 0;
+            int asciiStart = 0;
+            int asciiFinish = 0;
             if (upperCase)
             {
-                asciStart = 65;
-                asciFinish = 90;
+                asciiStart = 65;
+                asciiFinish = 90;
             }
             else
             {
-                asciStart = 97;
-                asciFinish = 122;
+                asciiStart = 97;
+                asciiFinish = 122;
             }
 
             List<KeyboardKey> keyboard = new List<KeyboardKey>();
-            for (int index = asciStart; index < asciFinish + 1; index++)
+            for (int index = asciiStart; index < asciiFinish + 1; index++)
             {
                 KeyboardKey k = new KeyboardKey();
                 k.KeyValue = Convert.ToChar(index).ToString();

@@ -121,12 +121,12 @@ namespace Puzzlez
                 return;  
             }
 
-            PlayerIndex cancelPlayerindex;
-            if (input.IsMenuCancel(ControllingPlayer, out cancelPlayerindex))
+            PlayerIndex cancelPlayerIndex;
+            if (input.IsMenuCancel(ControllingPlayer, out cancelPlayerIndex))
             {
                 ScreenManager.ClickEffect.Play();
 
-                OnCancel(cancelPlayerindex);
+                OnCancel(cancelPlayerIndex);
             }
 
        

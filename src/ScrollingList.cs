@@ -121,10 +121,10 @@ namespace Puzzlez
             {
                 if (i >= minDisplayIndex && i <= maxDisplayIndex)
                 {
-                    Color listItemColor1 = listItemColor;
+                    Color itemColor = listItemColor;
                     if (currentIndex == i)
                     {
-                        listItemColor1 = selectedListItemColor;
+                        itemColor = selectedListItemColor;
                     }
                     // An item whose score is not calculated yet shows "?" in place of its points.
                     string pts = "?";
@@ -135,7 +135,7 @@ namespace Puzzlez
                     // Row numbers count from 1, so index 0 reads as item 1 of Count.
                     string theItem = (i + 1) + " " + LanguageText.Of + " " + theList.Count + " " + theList[i].Word + " " +
                         LanguageText.Worth + " " + pts + " " + LanguageText.Points;
-                    spriteBatch.DrawString(font, theItem, nextPos, listItemColor1);
+                    spriteBatch.DrawString(font, theItem, nextPos, itemColor);
                     nextPos.Y += font.MeasureString(theItem).Y;
                 }
             }

@@ -178,8 +178,8 @@ namespace Puzzlez
                         // The message names the controlling player's gamertag and is wrapped at
                         // 75.
                         string text = Text.WrapUsingEsc( String.Format( LanguageText.PlayerCannotBuy, Gamer.SignedInGamers[ControllingPlayer.Value].Gamertag ), 75 );
-                        MessageBoxScreen tempMBS = new MessageBoxScreen( text );
-                        ScreenManager.AddScreen( tempMBS, ControllingPlayer.Value );
+                        MessageBoxScreen messageBox = new MessageBoxScreen( text );
+                        ScreenManager.AddScreen( messageBox, ControllingPlayer.Value );
                     }
 
                     // Closes after either branch, leaving the Marketplace or the added message box
@@ -254,30 +254,30 @@ namespace Puzzlez
             DrawingHelper.DrawBox( drawingRectangle, spriteBatch, primitiveLine );
 
 
-            Color str;
+            Color fontColor;
             // Black text that carries the transition alpha, so it fades together with the box.
-            str = new Color(Color.Black.R, Color.Black.G, Color.Black.B, TransitionAlpha);
+            fontColor = new Color(Color.Black.R, Color.Black.G, Color.Black.B, TransitionAlpha);
             // Draw the actual message.
-            spriteBatch.DrawString( chosenFont, message, textPosition, str );
+            spriteBatch.DrawString( chosenFont, message, textPosition, fontColor );
 
             if (displayButtons == DisplayButtons.Ok || displayButtons == DisplayButtons.OkCancel)
             {
                 // The A prompt sits at the bottom-left corner, raised by its own icon height so it
                 // stays inside the box.
-                ButtonHelper.Draw( ScreenManager.SmallA, LanguageText.OkButton, spriteBatch, ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Right, new Vector2( backgroundRectangle.X, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallA.Height), chosenFont, str );
+                ButtonHelper.Draw( ScreenManager.SmallA, LanguageText.OkButton, spriteBatch, ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Right, new Vector2( backgroundRectangle.X, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallA.Height), chosenFont, fontColor );
             }
 
             if(drawTrial)
             {
                 // The X prompt is centered horizontally on the box's bottom edge.
-                ButtonHelper.Draw( ScreenManager.SmallX, LanguageText.BuyGame, spriteBatch, ButtonHelper.TextAlignment.MiddleTop, ButtonHelper.TextPosition.Top, new Vector2( backgroundRectangle.X + backgroundRectangle.Width / 2 - ScreenManager.SmallX.Width / 2, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallX.Height), chosenFont, str );
+                ButtonHelper.Draw( ScreenManager.SmallX, LanguageText.BuyGame, spriteBatch, ButtonHelper.TextAlignment.MiddleTop, ButtonHelper.TextPosition.Top, new Vector2( backgroundRectangle.X + backgroundRectangle.Width / 2 - ScreenManager.SmallX.Width / 2, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallX.Height), chosenFont, fontColor );
             }
 
             if (displayButtons == DisplayButtons.Cancel || displayButtons == DisplayButtons.OkCancel)
             {
                 // The B prompt sits inside the bottom-right corner, inset by the icon's width and
                 // height.
-                ButtonHelper.Draw( ScreenManager.SmallB, LanguageText.Cancel, spriteBatch, ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Left, new Vector2( backgroundRectangle.X + backgroundRectangle.Width - ScreenManager.SmallB.Width, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallB.Height),chosenFont, str );
+                ButtonHelper.Draw( ScreenManager.SmallB, LanguageText.Cancel, spriteBatch, ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Left, new Vector2( backgroundRectangle.X + backgroundRectangle.Width - ScreenManager.SmallB.Width, backgroundRectangle.Y + backgroundRectangle.Height - ScreenManager.SmallB.Height),chosenFont, fontColor );
             }
 
             spriteBatch.End( );

@@ -21,29 +21,27 @@ namespace Puzzlez
         public static string CenterText(string theText)
         {
             string newString = "";
-            string[] tempSplit = theText.Split('\n');
+            string[] lines = theText.Split('\n');
             int lineLength = 0;
             // The first pass finds the widest line. Widths are counted in characters, not measured
             // in any font.
-            foreach (string line in tempSplit)
+            foreach (string line in lines)
             {
                 if (line.Length > lineLength)
                     lineLength = line.Length;
             }
-            int tempNum;
 
-            foreach (string line in tempSplit)
+            foreach (string line in lines)
             {
                 if (line.Length < lineLength)
                 {
-                    tempNum = 0;
                     // The padded width is lineLength minus half the shortfall, rounded down, so
                     // the line gains that half as leading spaces. For example, with a longest line
                     // of 10 and this line at 4, the width is 10 - (6 / 2) = 7, and PadLeft(7) puts
                     // 3 spaces in front. With an odd shortfall such as 5, the larger share (3
                     // spaces) goes on the left, and nothing is added on the right.
-                    tempNum = lineLength - ((lineLength - line.Length) / 2);
-                    newString = newString + line.PadLeft(tempNum, ' ') + "\n";
+                    int paddedWidth = lineLength - ((lineLength - line.Length) / 2);
+                    newString = newString + line.PadLeft(paddedWidth, ' ') + "\n";
                 }
                 else
                     newString = newString + line + "\n";
@@ -85,9 +83,7 @@ namespace Puzzlez
         /// </summary>
         public static string GetRandomSentence(List<string> theSentences)
         {
-            string theSentence = "";
-            theSentence = GetRandomSentence(20, 100, theSentences);
-            return theSentence;
+            return GetRandomSentence(20, 100, theSentences);
         }
         /// <summary>
         /// Takes the supplied paragraph and splits it over 
