@@ -54,9 +54,6 @@ namespace Puzzlez
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-            byte fade = TransitionAlpha;
 
             // The batch is empty, so nothing is rendered here.
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);

@@ -36,12 +36,7 @@ namespace Puzzlez
             , Vector2 drawPosition, SpriteFont spriteFont, Color textColor)
         {
             Vector2 newDrawPosition = drawPosition;
-            // These lines only copy the arguments; the switches below work on the copies.
-            TextPosition posAction = new TextPosition();
-            posAction = txtPosition;
-            TextAlignment alignAction = new TextAlignment();
-            alignAction = txtAlignment;
-            switch (posAction)
+            switch (txtPosition)
             {
                 case TextPosition.Right:
                     // Right places the text immediately past the texture's width.
@@ -59,7 +54,7 @@ namespace Puzzlez
                     newDrawPosition = new Vector2(drawPosition.X, drawPosition.Y + buttonTexture.Height);
                     break;
             }
-            switch (alignAction)
+            switch (txtAlignment)
             {
                 case TextAlignment.Right:
                     // Right alignment replaces X completely, measuring from drawPosition rather

@@ -41,8 +41,7 @@ namespace Puzzlez
         {
             // FadeValue is cast directly to a byte, so callers should pass 0 to 255; a value of
             // 127.9 becomes 127.
-            Color newColor = new Color(baseColor.R, baseColor.G, baseColor.B, (byte)FadeValue);
-            return newColor;
+            return new Color(baseColor.R, baseColor.G, baseColor.B, (byte)FadeValue);
         }
 
 

@@ -100,7 +100,7 @@ namespace Puzzlez
                         screenManager.CurrentSongIndex = screenManager.CurrentSongIndex + 1;
                         if (screenManager.CurrentSongIndex > songList.Count - 1)
                             screenManager.CurrentSongIndex = 0;
-                        MediaPlayer.Play(songList[(int)screenManager.CurrentSongIndex]);
+                        MediaPlayer.Play(songList[screenManager.CurrentSongIndex]);
                         screenManager.GameConfiguration.LastSong = screenManager.CurrentSongIndex;
                     }
                     changeSong = false;
@@ -159,8 +159,8 @@ namespace Puzzlez
                 screenManager.GameConfiguration.RepeatMusic = screenManager.RepeatMusic;
                 screenManager.GameConfiguration.LoopMusic = screenManager.LoopMusic;
                 screenManager.GameConfiguration.LastSong = screenManager.CurrentSongIndex;
-                MediaPlayer.Volume = (float)screenManager.MusicVolume / 100;
-                SoundEffect.MasterVolume = (float)screenManager.SfxVolume / 100;
+                MediaPlayer.Volume = screenManager.MusicVolume / 100;
+                SoundEffect.MasterVolume = screenManager.SfxVolume / 100;
             }
 
             MediaPlayer.Play(screenManager.SongList[screenManager.CurrentSongIndex]);

@@ -90,7 +90,7 @@ namespace Puzzlez
             {
                 // Inserts the gamertag of the profile on that pad into the localized message, then
                 // wraps it at 75.
-                string message = Text.WrapUsingEsc(string.Format(LanguageText.PlayerCannotBuy, ((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag), 75);
+                string message = Text.WrapUsingEsc(string.Format(LanguageText.PlayerCannotBuy, Gamer.SignedInGamers[e.PlayerIndex].Gamertag), 75);
                 MessageBoxScreen playerCannotBuy = new MessageBoxScreen(message);
                 ScreenManager.AddScreen(playerCannotBuy, e.PlayerIndex);
             }

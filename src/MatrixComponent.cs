@@ -312,15 +312,13 @@ namespace Puzzlez
 		{
 			int seedHolder = new System.Random(seed).Next(26);
 			seedHolder += 97;//97 = lowercase a in decimal, and lowercase a is the first letter of the alphabet
-			char newCharacter = (char)(seedHolder);
-			return newCharacter;
+			return (char)(seedHolder);
 		}
 		//Pick and return a number 0-25, and add 65 (for a being first)
 		//65 = uppercase A
 		public static char UpperCase(int seed)
 		{
-			char newCharacter = (char)(65 + new System.Random(seed).Next(26));//65 = uppercase A in decimal, Uppercase A is the first uppercase letter of the alphabet
-			return newCharacter;
+			return (char)(65 + new System.Random(seed).Next(26));//65 = uppercase A in decimal, Uppercase A is the first uppercase letter of the alphabet
 		}
 		//Where used: Tutorial
 		public char GetNextVowel(int seed)

@@ -139,8 +139,8 @@ namespace Puzzlez
                 repeatText = "No";
             }
             repeatSongEntry.Text = LanguageText.Repeat + " " + LanguageText.Music + " : " + repeatText;
-            SoundEffect.MasterVolume = (float)sfxVolume / 100f;
-            MediaPlayer.Volume = (float)musicVolume / 100f;
+            SoundEffect.MasterVolume = sfxVolume / 100f;
+            MediaPlayer.Volume = musicVolume / 100f;
         }
 
         #endregion
@@ -250,8 +250,8 @@ namespace Puzzlez
         {
             gameConfig.SaveData(storageDevice);
             ScreenManager.GameConfiguration = gameConfig;
-            SoundEffect.MasterVolume = (float)gameConfig.SfxVolume / 100f;
-            MediaPlayer.Volume = (float)gameConfig.MusicVolume / 100f;
+            SoundEffect.MasterVolume = gameConfig.SfxVolume / 100f;
+            MediaPlayer.Volume = gameConfig.MusicVolume / 100f;
 
             if (Gamer.SignedInGamers[ControllingPlayer.Value] != null)
             {

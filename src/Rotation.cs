@@ -85,8 +85,7 @@ namespace Puzzlez
                 // full turn is kept as it is.
                 if ((spinChange + currentRotation) > MathHelper.ToRadians(360))
                 {
-                    float rotation = (spinChange + currentRotation) % MathHelper.ToRadians(360);
-                    currentRotation = rotation;
+                    currentRotation = (spinChange + currentRotation) % MathHelper.ToRadians(360);
                 }
                 else
                     currentRotation += spinChange;

@@ -557,7 +557,6 @@ namespace Puzzlez
         void DictionaryFinishedLoading(int taskId)
         {
             endTime = DateTime.Now;
-            TimeSpan ts = endTime - startTime;
             // Called when the load task finishes, so DictionaryLoaded turns true only after the
             // new list reference is in place.
             dictionaryLoaded = true; 
@@ -574,7 +573,6 @@ namespace Puzzlez
         void MiniDictionaryFinishedLoading(int taskId)
         {
             endTime = DateTime.Now;
-            TimeSpan ts = endTime - startTime;
             miniDictionaryLoaded = true;
             // The common-word list is marked loaded before the worker thread is told to stop.
             managedThread.Kill();

@@ -168,10 +168,6 @@ namespace Puzzlez
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-
-            byte fade = TransitionAlpha;
 
             // The letters are drawn before this screen's own Begin, outside its sprite batch.
             DrawLetters(gameTime);

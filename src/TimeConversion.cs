@@ -10,16 +10,13 @@
         /// <returns>time in human readable form</returns>
 		public static string DisplayMS(float time)
 		{
-			float milliseconds = time;
-            int minutes = (int)milliseconds / 60;
-			int secondsInt = (int)milliseconds % 60;
+            int minutes = (int)time / 60;
+			int secondsInt = (int)time % 60;
 			return minutes.ToString() + ":" + secondsInt.ToString().PadLeft(2, '0');
 		}
 		public static int DisplaySInt(float time)
 		{
-			float millseconds = time;
-            int seconds = (int)millseconds % 60;
-			return seconds;
+			return (int)time % 60;
 		}
 	}
 }
