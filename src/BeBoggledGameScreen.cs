@@ -262,7 +262,7 @@ namespace Puzzlez
             {
                 // Get the elapsed time seconds and the current timer value
                 float elapsedTimeSecs = (float)gameTime.ElapsedGameTime.TotalSeconds; 
-                string currentGameTimerValue = gameTimer.CurrentTimerValueInMinutes; 
+                string previousTimerValue = gameTimer.CurrentTimerValueInMinutes; 
 
                 // Update the star emitter
                 starEmitter.Update((float)gameTime.TotalGameTime.TotalSeconds, (float)gameTime.ElapsedGameTime.TotalSeconds);
@@ -283,7 +283,7 @@ namespace Puzzlez
                 }
 
                 // Play the clock tick
-                if (currentGameTimerValue != gameTimer.CurrentTimerValueInMinutes)
+                if (previousTimerValue != gameTimer.CurrentTimerValueInMinutes)
                 {
                     // Tock
                     if (isTick)
@@ -425,7 +425,7 @@ namespace Puzzlez
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            float vp2, vp3;
+            float buttonX, buttonY;
 
             // Clear the screen to black
             ScreenManager.GraphicsDevice.Clear(ClearOptions.Target, Color.Black, 0, 0);
@@ -477,10 +477,10 @@ namespace Puzzlez
             // Draw possible word list
             scrollingWordList.Draw(spriteBatch, mediumGameFont);
 
-            vp2 = GraphicsDeviceExtensions.SafeAreaTopRight(ScreenManager.GraphicsDevice).X - (ScreenManager.SmallX.Width * 2);
-            vp3 = GraphicsDeviceExtensions.SafeAreaCenterBottom(ScreenManager.GraphicsDevice).Y - (ScreenManager.SmallX.Height * 4.4F);
+            buttonX = GraphicsDeviceExtensions.SafeAreaTopRight(ScreenManager.GraphicsDevice).X - (ScreenManager.SmallX.Width * 2);
+            buttonY = GraphicsDeviceExtensions.SafeAreaCenterBottom(ScreenManager.GraphicsDevice).Y - (ScreenManager.SmallX.Height * 4.4F);
 
-            Vector2 letterButtonPos = new Vector2(vp2, vp3);
+            Vector2 letterButtonPos = new Vector2(buttonX, buttonY);
             ButtonHelper.Draw(ScreenManager.SmallA, LanguageText.SelectLetterText, spriteBatch,
                 ButtonHelper.TextAlignment.Middle, ButtonHelper.TextPosition.Left,
                 letterButtonPos, mediumGameFont, Color.White);
@@ -617,14 +617,14 @@ namespace Puzzlez
                 currentWord = currentWord.Substring(0, currentWord.Length - 1);
 
                 // Return the tile
-                int currentWordIndex = wordTileIndexOrder[wordTileIndexOrder.Count - 1];
+                int lastTileIndex = wordTileIndexOrder[wordTileIndexOrder.Count - 1];
                 wordTileIndexOrder.RemoveAt(wordTileIndexOrder.Count - 1);
 
                 // Mark the character as not used
-                availableLetters[currentWordIndex].IsUsed = false;
+                availableLetters[lastTileIndex].IsUsed = false;
 
-                theTiles[currentWordIndex].NavigateTo = theTiles[currentWordIndex].OriginalPosition;
-                theTiles[currentWordIndex].IsNavigable = true;
+                theTiles[lastTileIndex].NavigateTo = theTiles[lastTileIndex].OriginalPosition;
+                theTiles[lastTileIndex].IsNavigable = true;
 
                 MoveToPreviousAvailableTile();
             }

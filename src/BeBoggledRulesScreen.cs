@@ -10,7 +10,7 @@ namespace Puzzlez
     {
         //Content Holders
         private ContentManager content;
-        private SpriteFont smallGameFont;
+        private SpriteFont mediumGameFont;
 
         //Textdrawing Information
         private TextDrawing textDrawing;
@@ -42,7 +42,7 @@ namespace Puzzlez
             {
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
             }
-            smallGameFont = content.Load<SpriteFont>(@"Assets\Fonts\spritefonts\mediumgamefont");
+            mediumGameFont = content.Load<SpriteFont>(@"Assets\Fonts\spritefonts\mediumgamefont");
             scoreList = ControlConfigData.LoadScoring("Content\\Assets\\Config\\BeBoggledScoring.xml");
         }
 
@@ -70,10 +70,10 @@ namespace Puzzlez
             finalLine += LanguageText.ScoringIsAsFollows + "\n";
             finalLine += string.Format(LanguageText.PointsPerLetter, "1");
             textDrawing.DrawString = Text.CenterText(finalLine);
-            textDrawing.Draw(spriteBatch, smallGameFont,
+            textDrawing.Draw(spriteBatch, mediumGameFont,
                              new Vector2(
-                                 ScreenManager.GraphicsDevice.SafeAreaCenter().X - smallGameFont.MeasureString(finalLine).X/4,
-                                ScreenManager.GraphicsDevice.SafeAreaCenter().Y - smallGameFont.MeasureString(finalLine).Y/4+50),
+                                 ScreenManager.GraphicsDevice.SafeAreaCenter().X - mediumGameFont.MeasureString(finalLine).X/4,
+                                ScreenManager.GraphicsDevice.SafeAreaCenter().Y - mediumGameFont.MeasureString(finalLine).Y/4+50),
                              Color.White);
 
             spriteBatch.End();

@@ -117,32 +117,32 @@ namespace Puzzlez
             // them.
             if (!Guide.IsTrialMode)
             {
-                HighScore temp = new HighScore( );
+                HighScore highScore = new HighScore( );
                 // ControllingPlayer.Value throws if no controlling player was set, so this screen
                 // must be added with one.
                 if (Gamer.SignedInGamers[ControllingPlayer.Value] != null)
                 {
-                    temp.Player = Gamer.SignedInGamers[ControllingPlayer.Value].Gamertag;
+                    highScore.Player = Gamer.SignedInGamers[ControllingPlayer.Value].Gamertag;
                 }
                 else
                 {
                     // Fixed name stored when no profile is signed in on the controlling pad.
-                    temp.Player = "UnsignedIn Player";
+                    highScore.Player = "UnsignedIn Player";
                 }
 
-                temp.Score = CalculateScore( );
+                highScore.Score = CalculateScore( );
 
-                List<HighScore> tempList = new List<HighScore>( );
+                List<HighScore> highScores = new List<HighScore>( );
                 // The stored table is reloaded from the device before the new entry is added, so
                 // AddNewScore works on the saved list.
                 this.ScreenManager.AllScores.Load( this.ScreenManager.DeviceManager.Device );
-                tempList = this.ScreenManager.AllScores.BeBoggled;
+                highScores = this.ScreenManager.AllScores.BeBoggled;
 
                 // The list goes in by ref, so AddNewScore may hand back a different list object;
                 // that result is written back to AllScores on the next line.
-                SaveHighScores.AddNewScore( ref tempList, temp );
+                SaveHighScores.AddNewScore( ref highScores, highScore );
 
-                this.ScreenManager.AllScores.BeBoggled = tempList;
+                this.ScreenManager.AllScores.BeBoggled = highScores;
 
                 // NeedsToSave is raised before SaveData is called with the same device used for
                 // loading.
@@ -311,9 +311,9 @@ namespace Puzzlez
         private int CalculateScore()
         {
             int tempScore = 0;
-            foreach(EnteredWLWord ewlw in enteredWordList)
+            foreach(EnteredWLWord word in enteredWordList)
             {
-                tempScore += ewlw.Score;
+                tempScore += word.Score;
             }
 
             return tempScore;

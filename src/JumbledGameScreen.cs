@@ -477,8 +477,8 @@ namespace Puzzlez
             spriteBatch.Begin();
             
 
-            int tileX = tileTexture.Width;
-            int tileY = tileTexture.Height;
+            int tileWidth = tileTexture.Width;
+            int tileHeight = tileTexture.Height;
 
 
 
@@ -493,8 +493,8 @@ namespace Puzzlez
                 Rectangle rect = new Rectangle(
                     (int)theTiles[currentTileIndex].Position.X,
                     (int)theTiles[currentTileIndex].Position.Y,
-                    tileX,
-                    tileY);
+                    tileWidth,
+                    tileHeight);
                 DrawingHelper.DrawBox(rect, spriteBatch, primitiveLine);
             }
             // Right-aligns the clock text against the safe area's top-right corner by subtracting
@@ -513,12 +513,12 @@ namespace Puzzlez
                     // Places the mark just past the last stacked tile. With 4 letters entered, it
                     // sits 4 tile widths right of tileStackPosition, raised by a quarter of the
                     // image height.
-                    spriteBatch.Draw(correctTick, new Vector2(tileStackPosition.X + (enteredWord.Length * tileX), tileStackPosition.Y - correctTick.Height / 4), Color.White);
+                    spriteBatch.Draw(correctTick, new Vector2(tileStackPosition.X + (enteredWord.Length * tileWidth), tileStackPosition.Y - correctTick.Height / 4), Color.White);
                    
             }
             else if (guessStatus == GuessStatus.Incorrect)
             {
-                spriteBatch.Draw(incorrectCross, new Vector2(tileStackPosition.X + (enteredWord.Length * tileX), tileStackPosition.Y - incorrectCross.Height / 4), Color.White);
+                spriteBatch.Draw(incorrectCross, new Vector2(tileStackPosition.X + (enteredWord.Length * tileWidth), tileStackPosition.Y - incorrectCross.Height / 4), Color.White);
             }
 
             // Button hints start 4.4 icon heights above the bottom-centre of the safe area, near
@@ -648,8 +648,8 @@ namespace Puzzlez
         /// </summary>
         private void MoveTileToNextPosition(int tileIndex)
         {
-            int enteredWordLength = enteredWord.Length - 1;
-            Vector2 newPosition = new Vector2(tileStackPosition.X + (theTiles[tileIndex].Texture.Width * enteredWordLength), tileStackPosition.Y);
+            int slotIndex = enteredWord.Length - 1;
+            Vector2 newPosition = new Vector2(tileStackPosition.X + (theTiles[tileIndex].Texture.Width * slotIndex), tileStackPosition.Y);
 
             theTiles[tileIndex].NavigateTo = newPosition;
         }

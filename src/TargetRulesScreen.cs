@@ -18,7 +18,7 @@ namespace Puzzlez
         #region Fields
         private ContentManager content;
 
-        SpriteFont smallGameFont;
+        SpriteFont mediumGameFont;
 
         TextDrawing textDrawing;
 
@@ -48,7 +48,7 @@ namespace Puzzlez
                 //Create a new content manager to load content used just by this screen
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
             }
-            smallGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\mediumgamefont");
+            mediumGameFont = content.Load<SpriteFont>("Assets\\Fonts\\spritefonts\\mediumgamefont");
             scoreList = ControlConfigData.LoadScoring(@"Content\Assets\Config\TargetScoring.xml");
         }
 
@@ -83,7 +83,7 @@ namespace Puzzlez
             displayText += String.Format(LanguageText.PointsPerLetter, "1");
 
             textDrawing.DrawString = Text.CenterText(displayText);
-            textDrawing.Draw(spriteBatch, smallGameFont, new Vector2(ScreenManager.GraphicsDevice.SafeAreaCenter().X - smallGameFont.MeasureString(displayText).X / 4, ScreenManager.GraphicsDevice.SafeAreaCenter().Y - smallGameFont.MeasureString(displayText).Y / 4 + 50), Color.White);
+            textDrawing.Draw(spriteBatch, mediumGameFont, new Vector2(ScreenManager.GraphicsDevice.SafeAreaCenter().X - mediumGameFont.MeasureString(displayText).X / 4, ScreenManager.GraphicsDevice.SafeAreaCenter().Y - mediumGameFont.MeasureString(displayText).Y / 4 + 50), Color.White);
             
             spriteBatch.End();
             base.Draw(gameTime);

@@ -6,8 +6,8 @@ namespace Puzzlez
 
     public class TextHandler
     {
-        private const int minAcsii = 97;
-        private const int maxAcsii = 122;
+        private const int minAscii = 97;
+        private const int maxAscii = 122;
 
         /// <summary>
         /// Returns a random set of letters, no need to worry about these being valid.
@@ -22,7 +22,7 @@ namespace Puzzlez
             {
                 theLetter = new LetterList();
 
-                int theRandomLetter = r.Next(minAcsii, maxAcsii + 1);
+                int theRandomLetter = r.Next(minAscii, maxAscii + 1);
                 theLetter.Letter = Convert.ToString(Convert.ToChar(theRandomLetter));
 
                 theListLetters.Add(theLetter);

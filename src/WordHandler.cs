@@ -97,16 +97,16 @@ namespace Puzzlez
 
                     if (tmp.Length == 0)
                     {
-                        bool isNew = false;
+                        bool alreadyListed = false;
                         foreach (EnteredDictWord word2 in possibleWords)
                         {
                             if (word2.Word == word.Word)
                             {
-                                isNew = true;
+                                alreadyListed = true;
                             }
                         }
 
-                        if (isNew == false)
+                        if (alreadyListed == false)
                         {
                             singleWord = new EnteredDictWord();
                             singleWord.Word = word.Word;
@@ -143,16 +143,16 @@ namespace Puzzlez
 
                     if (tmp.Length == 0)
                     {
-                        bool isNew = false;
+                        bool alreadyListed = false;
                         foreach (EnteredWLWord word2 in possibleWords)
                         {
                             if (word2.Word == word)
                             {
-                                isNew = true;
+                                alreadyListed = true;
                             }
                         }
 
-                        if (isNew == false)
+                        if (alreadyListed == false)
                         {
                             singleWord = new EnteredWLWord();
                             singleWord.Word = word;
@@ -170,7 +170,6 @@ namespace Puzzlez
             List<LetterList> availableLetters, string requiredLetter)
         {
             List<string> possibleWords = new List<string>();
-            string singleWord;
 
             foreach (string word in dictionary)
             {
@@ -188,19 +187,18 @@ namespace Puzzlez
 
                     if (tmp.Length == 0)
                     {
-                        bool isNew = false;
+                        bool alreadyListed = false;
                         foreach (string word2 in possibleWords)
                         {
                             if (word2 == word)
                             {
-                                isNew = true;
+                                alreadyListed = true;
                             }
                         }
 
-                        if (isNew == false)
+                        if (alreadyListed == false)
                         {
-                            singleWord = word;
-                            possibleWords.Add(singleWord);
+                            possibleWords.Add(word);
                         }
                     }
                 }
