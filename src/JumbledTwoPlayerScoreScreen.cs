@@ -299,8 +299,8 @@ namespace Puzzlez
             {
                 spriteBatch.DrawString(largeGameFont, LanguageText.PlayerScore + " " + playerScore, pos, Color.White);
             }
-            Vector2 xPosition = new Vector2(GraphicsDeviceExtensions.SafeAreaTopRight(ScreenManager.GraphicsDevice).X - (float)ScreenManager.SmallX.Width * 2,
-                                             GraphicsDeviceExtensions.SafeAreaCenterBottom(ScreenManager.GraphicsDevice).Y - (float)ScreenManager.SmallX.Height * 2.2f);
+            Vector2 xPosition = new Vector2(GraphicsDeviceExtensions.SafeAreaTopRight(ScreenManager.GraphicsDevice).X - ScreenManager.SmallX.Width * 2,
+                                             GraphicsDeviceExtensions.SafeAreaCenterBottom(ScreenManager.GraphicsDevice).Y - ScreenManager.SmallX.Height * 2.2f);
 
             ButtonHelper.Draw(ScreenManager.SmallX,
                                 LanguageText.Continue,
@@ -311,7 +311,7 @@ namespace Puzzlez
                                 mediumGameFont,
                                 Color.White);
 
-            xPosition.Y = (float)(xPosition.Y + ScreenManager.SmallX.Height * 1.1f);
+            xPosition.Y = xPosition.Y + ScreenManager.SmallX.Height * 1.1f;
             ButtonHelper.Draw(ScreenManager.SmallA,
                                 LanguageText.PlayAgain,
                                 spriteBatch,

@@ -357,11 +357,11 @@ namespace Puzzlez
             Texture2D currentTexture;
 
             //Draw the tiles
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < gridHeight; i++)
             {
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < gridWidth; j++)
                 {
-                    tilePosition = new Vector2(firstTilePosition.X + tileWidth * j + 5 * j, firstTilePosition.Y + tileHeight * i + 5 * i);
+                    tilePosition = new Vector2(firstTilePosition.X + tileWidth * j + tileXOffset * j, firstTilePosition.Y + tileHeight * i + tileYOffset * i);
 
                     currentTexture = tileTexture;
                     if (availableLetters[index].IsUsed)
@@ -369,7 +369,7 @@ namespace Puzzlez
                     else
                         tileColor = Color.White;
 
-                    if (index == 4)
+                    if (index == requiredLetterIndex)
                         currentTexture = centerTileTexture;
                     else
                         currentTexture = tileTexture;
@@ -382,20 +382,20 @@ namespace Puzzlez
 
             //Draw the tile letters
             Int32 letterIndex = 0;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < gridHeight; i++)
             {
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < gridWidth; j++)
                 {
-                    Vector2 letterPosition = new Vector2(firstTilePosition.X + tileWidth * j + 5 * j - mediumGameFont.MeasureString(availableLetters[letterIndex].Letter).X / 2,
-                        firstTilePosition.Y + tileHeight * i + 5 * i - mediumGameFont.MeasureString(availableLetters[letterIndex].Letter).Y / 2);
+                    Vector2 letterPosition = new Vector2(firstTilePosition.X + tileWidth * j + tileXOffset * j - mediumGameFont.MeasureString(availableLetters[letterIndex].Letter).X / 2,
+                        firstTilePosition.Y + tileHeight * i + tileYOffset * i - mediumGameFont.MeasureString(availableLetters[letterIndex].Letter).Y / 2);
                     spriteBatch.DrawString(tileGameFont, availableLetters[letterIndex].Letter, letterPosition, Color.White);
                     letterIndex++;
                 }
             }
 
             //Draw a highlight box around the selected tile.
-            Vector2 highlightPosition = new Vector2(firstTilePosition.X + tileWidth * currentColIndex + 5 * currentColIndex - (float)(tileWidth/2),
-                        firstTilePosition.Y + tileHeight * currentRowIndex + 5 * currentRowIndex - (float)(tileHeight/2));
+            Vector2 highlightPosition = new Vector2(firstTilePosition.X + tileWidth * currentColIndex + tileXOffset * currentColIndex - tileWidth/2,
+                        firstTilePosition.Y + tileHeight * currentRowIndex + tileYOffset * currentRowIndex - tileHeight/2);
 
             Rectangle rect = new Rectangle((int)highlightPosition.X, (int)highlightPosition.Y, tileWidth, tileHeight);
             DrawBox(rect, spriteBatch);
@@ -550,8 +550,8 @@ namespace Puzzlez
                 currentWord += availableLetters[index].Letter;
                 availableLetters[index].IsUsed = true;
 
-                Vector2 screenPosition = new Vector2(firstTilePosition.X + tileTexture.Width * currentColIndex + 5 * currentColIndex,
-                    firstTilePosition.Y + tileTexture.Height * currentRowIndex + 5 * currentRowIndex);
+                Vector2 screenPosition = new Vector2(firstTilePosition.X + tileTexture.Width * currentColIndex + tileXOffset * currentColIndex,
+                    firstTilePosition.Y + tileTexture.Height * currentRowIndex + tileYOffset * currentRowIndex);
 
                 tileEmitter.Trigger(screenPosition);
             }
@@ -562,20 +562,20 @@ namespace Puzzlez
         {
             if (currentWord.Length > 0)
             {
-                string currentWordHold = "";
+                string lastLetter = "";
                 if (currentWord.Length == 1)
                 {
-                    currentWordHold = currentWord;
+                    lastLetter = currentWord;
                 }
                 else
                 {
-                    currentWordHold = currentWord.Substring(currentWord.Length - 1, 1);
+                    lastLetter = currentWord.Substring(currentWord.Length - 1, 1);
                 }
                 currentWord = currentWord.Substring(0, currentWord.Length - 1);
 
                 foreach (LetterList list in availableLetters)
                 {
-                    if (list.Letter == currentWordHold && list.IsUsed == true)
+                    if (list.Letter == lastLetter && list.IsUsed == true)
                     {
                         list.IsUsed = false;
                         break;

@@ -52,7 +52,7 @@ namespace Puzzlez {
             this.largeGameFont = this.content.Load<SpriteFont>(@"Assets\Fonts\spritefonts\largegamefont");
             this.mediumGameFont = this.content.Load<SpriteFont>(@"Assets\Fonts\spritefonts\mediumgamefont");
             this.enteredWordList =
-                this.wordHandler.CheckWordListValidity(this.enteredWordList, this.availableLetters, 4, 16);
+                this.wordHandler.CheckWordListValidity(this.enteredWordList, this.availableLetters, minWordLength, maxWordLength);
             this.scoreList = ControlConfigData.LoadScoring(@"Content\Assets\Config\TargetScoring.xml");
             this.enteredWordList = this.wordHandler.CheckEnteredWordsWL(this.enteredWordList, this.dictionary);
             this.enteredWordList = this.wordHandler.DoScoring(this.enteredWordList, this.scoreList);
@@ -67,19 +67,19 @@ namespace Puzzlez {
 
 #if !NETFX_CORE
             if (!Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode) {
-                HighScore hs = new HighScore();
+                HighScore highScore = new HighScore();
                 if (Gamer.SignedInGamers[this.ControllingPlayer.Value] != null) {
-                    hs.Player = Gamer.SignedInGamers[this.ControllingPlayer.Value].Gamertag;
+                    highScore.Player = Gamer.SignedInGamers[this.ControllingPlayer.Value].Gamertag;
                 } else {
-                    hs.Player = "Unsignedin Player";
+                    highScore.Player = "Unsignedin Player";
                 }
 
-                hs.Score = this.CalculateScore();
-                List<HighScore> lhs = new List<HighScore>();
+                highScore.Score = this.CalculateScore();
+                List<HighScore> highScores = new List<HighScore>();
                 this.ScreenManager.AllScores.Load(this.ScreenManager.DeviceManager.Device);
-                lhs = this.ScreenManager.AllScores.Target;
-                SaveHighScores.AddNewScore(ref lhs, hs);
-                this.ScreenManager.AllScores.Target = lhs;
+                highScores = this.ScreenManager.AllScores.Target;
+                SaveHighScores.AddNewScore(ref highScores, highScore);
+                this.ScreenManager.AllScores.Target = highScores;
                 this.ScreenManager.AllScores.NeedsToSave = true;
                 this.ScreenManager.AllScores.SaveData(this.ScreenManager.DeviceManager.Device);
             }
