@@ -489,25 +489,25 @@ namespace TictactoeAI
         public static bool PlayCorners(string checkIndicator, string placeIndicator,
             ref string[] grid)
         {
-            bool IsPlayed = false;
+            bool isPlayed = false;
 
             // Check the corners of the first diagonal
-            IsPlayed = CheckCorners(checkIndicator, placeIndicator, 0, 8, ref grid);
+            isPlayed = CheckCorners(checkIndicator, placeIndicator, 0, 8, ref grid);
 
-            if (IsPlayed == true)
+            if (isPlayed == true)
             {
                 return true;
             }
 
             // Check the corners of the second diagonal
-            IsPlayed = CheckCorners(checkIndicator, placeIndicator, 2, 6, ref grid);
+            isPlayed = CheckCorners(checkIndicator, placeIndicator, 2, 6, ref grid);
 
-            if (IsPlayed == true)
+            if (isPlayed == true)
             {
                 return true;
             }
 
-            return IsPlayed;
+            return isPlayed;
         }
 
         public static bool PlayHotSpot(string checkIndicator, string placeIndicator, ref string[] grid)
@@ -516,7 +516,7 @@ namespace TictactoeAI
             List<string> secondary = new List<string>();
             List<string> tertiary = new List<string>();
             string hotSpot = "";
-            bool isPosibble = false;
+            bool isPossible = false;
 
             // Add primary hotspots
             primary.Add("0");
@@ -534,27 +534,27 @@ namespace TictactoeAI
             tertiary.Add("7");
 
             // Play on any primary
-            isPosibble = CheckHotspot(primary, grid, ref hotSpot);
+            isPossible = CheckHotspot(primary, grid, ref hotSpot);
 
-            if (isPosibble == true)
+            if (isPossible == true)
             {
                 grid[Convert.ToInt16(hotSpot)] = placeIndicator;
                 return true;
             }
 
             // Play on any secondary
-            isPosibble = CheckHotspot(secondary, grid, ref hotSpot);
+            isPossible = CheckHotspot(secondary, grid, ref hotSpot);
 
-            if (isPosibble == true)
+            if (isPossible == true)
             {
                 grid[Convert.ToInt16(hotSpot)] = placeIndicator;
                 return true;
             }
 
             // Play on any tertiary
-            isPosibble = CheckHotspot(tertiary, grid, ref hotSpot);
+            isPossible = CheckHotspot(tertiary, grid, ref hotSpot);
 
-            if (isPosibble == true)
+            if (isPossible == true)
             {
                 grid[Convert.ToInt16(hotSpot)] = placeIndicator;
                 return true;
@@ -585,10 +585,10 @@ namespace TictactoeAI
         /// <param name="placeIndicator">
         /// Holds the text the technique should place so that a winning corner move is played
         /// </param>
-        /// <param name="check">
+        /// <param name="firstCorner">
         /// Holds the position of the first corner
         /// </param>
-        /// <param name="place">
+        /// <param name="secondCorner">
         /// Holds the position of the second corner
         /// </param>
         /// <param name="grid">
@@ -600,22 +600,22 @@ namespace TictactoeAI
         /// <returns>
         /// Returns true if the AI can win among the 2 corners provided or false if it can't.
         /// </returns>
-        public static bool CheckCorners(string checkIndicator, string placeIndicator, int check,
-            int place, ref string[] grid)
+        public static bool CheckCorners(string checkIndicator, string placeIndicator, int firstCorner,
+            int secondCorner, ref string[] grid)
         {
             string empty = null;
 
-            if (grid[check] == checkIndicator
-                && grid[place] == empty)
+            if (grid[firstCorner] == checkIndicator
+                && grid[secondCorner] == empty)
             {
-                grid[place] = placeIndicator;
+                grid[secondCorner] = placeIndicator;
                 return true;
             }
 
-            if (grid[place] == checkIndicator
-                && grid[check] == empty)
+            if (grid[secondCorner] == checkIndicator
+                && grid[firstCorner] == empty)
             {
-                grid[check] = placeIndicator;
+                grid[firstCorner] = placeIndicator;
                 return true;
             }
 
@@ -652,64 +652,64 @@ namespace TictactoeAI
         {
             Random r = new Random();
             int randomPos;
-            bool posibpleMove = false;
+            bool possibleMove = false;
 
-            while (posibpleMove == false)
+            while (possibleMove == false)
             {
                 randomPos = r.Next(0, 9);
 
                 if (grid[randomPos] == null)
                 {
                     grid[randomPos] = Puzzlez.Localizations.Parameters.ComputerMarker;
-                    posibpleMove = true;
+                    possibleMove = true;
                 }
             }
         }
 
         public static void ComputerMove(ref string[] grid)
         {
-            bool succeded = false;
+            bool succeeded = false;
 
-            if (succeded == false)
+            if (succeeded == false)
             { 
-                succeded = PlayWinningMove(
+                succeeded = PlayWinningMove(
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     ref grid);
             }
 
-            if (succeded == false)
+            if (succeeded == false)
             {
-                succeded = PlayWinningMove(
+                succeeded = PlayWinningMove(
                     Puzzlez.Localizations.Parameters.PlayerMarker,
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     ref grid);
             }
 
-            if (succeded == false)
+            if (succeeded == false)
             {
-                succeded = PlayHotSpotCombination(
+                succeeded = PlayHotSpotCombination(
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     ref grid);
             }
 
-            if (succeded == false)
+            if (succeeded == false)
             {
-                succeded = PlayCorners(Puzzlez.Localizations.Parameters.ComputerMarker,
+                succeeded = PlayCorners(Puzzlez.Localizations.Parameters.ComputerMarker,
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     ref grid);
             }
 
-            if (succeded == false)
+            if (succeeded == false)
             {
-                succeded = PlayHotSpot(Puzzlez.Localizations.Parameters.ComputerMarker,
+                succeeded = PlayHotSpot(Puzzlez.Localizations.Parameters.ComputerMarker,
                     Puzzlez.Localizations.Parameters.ComputerMarker,
                     ref grid);
             }
 
             // Else put the mark in a random position
-            if (succeded == false)
+            if (succeeded == false)
             {
                 RandomMove(ref grid);
             }
