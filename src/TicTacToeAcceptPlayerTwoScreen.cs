@@ -35,7 +35,7 @@ namespace Puzzlez
         /// Filled through the out parameter of IsNewButtonPress when B is checked; the pad that
         /// starts the match reaches the game screen through the loop index instead.
         /// </summary>
-        PlayerIndex playerTwoIndex;
+        PlayerIndex cancelPlayerIndex;
 
         Texture2D controllerTex;
         Texture2D controllerTex1;
@@ -146,7 +146,6 @@ namespace Puzzlez
             // Look up inputs for the active player profile.
             int playerIndex = (int)ControllingPlayer.Value;
 
-            KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
             GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
 
             // Counts as disconnected only when the controlling pad is not connected now but
@@ -154,7 +153,7 @@ namespace Puzzlez
             bool gamePadDisconnected = !gamePadState.IsConnected &&
                                        input.GamePadWasConnected[playerIndex];
 
-            if (input.IsNewButtonPress(Buttons.B, ControllingPlayer, out playerTwoIndex) || gamePadDisconnected)
+            if (input.IsNewButtonPress(Buttons.B, ControllingPlayer, out cancelPlayerIndex) || gamePadDisconnected)
             {
                 ExitScreen();
             }
@@ -162,12 +161,12 @@ namespace Puzzlez
             {
                 // Pads 0 to 3 are scanned, and the controlling player's own pad is skipped so it
                 // cannot accept itself; A is tested as held down rather than as a new press.
-                for (int i = 0; i < 4; ++i)
+                for (int i = 0; i < InputState.MaxInputs; ++i)
                 {
                     if (i != playerIndex)
                     {
-                        GamePadState gamePadState1 = input.CurrentGamePadStates[i];
-                        if (gamePadState1.IsButtonDown(Buttons.A))
+                        GamePadState otherGamePadState = input.CurrentGamePadStates[i];
+                        if (otherGamePadState.IsButtonDown(Buttons.A))
                         {
                             // Presence is set to a trivial session for each player who has a
                             // signed-in profile; a pad with no profile can still join.
@@ -193,7 +192,7 @@ namespace Puzzlez
         protected virtual GameScreen CreateGameScreen(PlayerIndex playerTwo)
         {
             return new TicTacToeGameScreen(TictactoeFunctions.ThePlayer.PlayerTwo,
-                                new PlayerIndex?(playerTwo), null, null);
+                                playerTwo, null, null);
         }
 
         /// <summary>

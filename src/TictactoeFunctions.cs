@@ -54,7 +54,6 @@ namespace Puzzlez {
                             SpriteEffects.None,
                             1.0f);
             Rectangle r = GetGridRectangle(row, column);
-            Vector2 v = GetGridVector(row, column);
 
             for (int i = 0; i < gridContents.Length; i++) {
                 string contents = gridContents[i];
@@ -116,14 +115,14 @@ namespace Puzzlez {
                     start.X = start.X + spriteFont.MeasureString("X").X;
                     start.Y = start.Y + spriteFont.MeasureString("X").Y / 4;
                 }
-                Color lc = Color.Red;
+                Color lineColor = Color.Red;
                 if (winner == ThePlayer.PlayerOne) {
-                    lc = playerColor;
+                    lineColor = playerColor;
                 } else {
-                    lc = computerColor;
+                    lineColor = computerColor;
                 }
                 rotation = MathHelper.ToRadians(rotation);
-                spriteBatch.Draw(line, start, new Rectangle(0, 0, line.Width, line.Height), lc, rotation, Vector2.Zero, 1, SpriteEffects.None, 1);
+                spriteBatch.Draw(line, start, new Rectangle(0, 0, line.Width, line.Height), lineColor, rotation, Vector2.Zero, 1, SpriteEffects.None, 1);
             }
         }
 
@@ -175,26 +174,25 @@ namespace Puzzlez {
         public static Vector2 GetGridVector(
             int row,
             int column) {
-            int x = 147;
-            int y = 147;
+            int squareWidth = 147;
+            int squareHeight = 147;
             int amountBuffer = 4;
-            Vector2 res = new Vector2(
-                x * column + ((amountBuffer * column)) + x,
-                y * row + (amountBuffer * row) + y);
-            return res;
+            return new Vector2(
+                squareWidth * column + ((amountBuffer * column)) + squareWidth,
+                squareHeight * row + (amountBuffer * row) + squareHeight);
         }
 
         public static Rectangle GetGridRectangle(
             int row,
             int column) {
-            int x = 147;
-            int y = 147;
+            int squareWidth = 147;
+            int squareHeight = 147;
             int amountBuffer = 4;
             return new Rectangle(
-                (x + amountBuffer) * column,
-                (y + amountBuffer) * row,
-                x,
-                y);
+                (squareWidth + amountBuffer) * column,
+                (squareHeight + amountBuffer) * row,
+                squareWidth,
+                squareHeight);
         }
 
         public static string GameStatus(string[] gridContents, ref int startSq, ref int endSq) {
@@ -210,8 +208,7 @@ namespace Puzzlez {
                 }
             }
 
-            string result = string.Empty;
-            result = CheckForLine(ref startSq, ref endSq, playerSquares, Parameters.PlayerMarker);
+            string result = CheckForLine(ref startSq, ref endSq, playerSquares, Parameters.PlayerMarker);
             if (result == string.Empty) {
                 result = CheckForLine(ref startSq, ref endSq, computerSquares, Parameters.ComputerMarker);
             }
