@@ -290,12 +290,6 @@ namespace Puzzlez
         GraphicsDeviceManager graphicsDeviceManager;
 
         ManagedThread managedThread;
-        /// <summary>
-        /// Both loaders share these start and end stamps, so whichever loader writes them last
-        /// overwrites the other's timing.
-        /// </summary>
-        DateTime startTime;
-        DateTime endTime;
 
         #endregion
 
@@ -546,7 +540,6 @@ namespace Puzzlez
             // Runs on the worker thread. The list is loaded only when empty, so running the task
             // again does not reload it. The result replaces the dictionary reference itself rather
             // than filling the existing list.
-            startTime = DateTime.Now;
             if (dictionary.Count == 0)
             {
                 dictionary = new List<string>();
@@ -556,14 +549,12 @@ namespace Puzzlez
         }
         void DictionaryFinishedLoading(int taskId)
         {
-            endTime = DateTime.Now;
             // Called when the load task finishes, so DictionaryLoaded turns true only after the
             // new list reference is in place.
             dictionaryLoaded = true; 
         }
         void LoadMiniDictionary()
         {
-            startTime = DateTime.Now;
             if (miniDictionary.Count == 0)
             {
                 miniDictionary = new List<string>();
@@ -572,7 +563,6 @@ namespace Puzzlez
         }
         void MiniDictionaryFinishedLoading(int taskId)
         {
-            endTime = DateTime.Now;
             miniDictionaryLoaded = true;
             // The common-word list is marked loaded before the worker thread is told to stop.
             managedThread.Kill();
