@@ -46,10 +46,10 @@ namespace Puzzlez
         GraphicsDevice graphicsDevice;
         IMessageDisplay messageDisplay;
         /// <summary>
-        /// Game time captured just before the worker starts; GetGameTime then replaces it with the
-        /// time of each frame, adding that frame's delta to the total.
+        /// The loading animation's game time: captured just before the worker starts, then
+        /// replaced by GetGameTime each frame, adding that frame's delta to the total.
         /// </summary>
-        GameTime loadStartTime;
+        GameTime loadingGameTime;
         TimeSpan loadAnimationTimer;
 
         ContentManager content;
@@ -146,7 +146,7 @@ namespace Puzzlez
                 {
                     // The worker starts before the screens are added, so the animation runs while
                     // they are being created and added.
-                    loadStartTime = gameTime;
+                    loadingGameTime = gameTime;
                     backgroundThread.Start();
                 }
 
@@ -257,10 +257,10 @@ namespace Puzzlez
             // 3,000,000 and 100,000 elapsed stopwatch ticks, 100,000 × 10,000,000 / 3,000,000
             // gives 333,333 ticks, about 33.3 ms.
             TimeSpan delta = TimeSpan.FromTicks(deltaTicks * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
-            // The total is the load start plus every delta so far, kept in loadStartTime.
-            loadStartTime = new GameTime(loadStartTime.TotalGameTime + delta,
+            // The total is the load start plus every delta so far, kept in loadingGameTime.
+            loadingGameTime = new GameTime(loadingGameTime.TotalGameTime + delta,
                                                        delta);
-            return loadStartTime;
+            return loadingGameTime;
         }
 
 
